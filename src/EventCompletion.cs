@@ -1,0 +1,17 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class EventCompletion : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+    public void ReverseTween(GameObject star)
+    {
+
+    }
+
+	
+}
