@@ -93,7 +93,7 @@ public class IPLTeamLeaderboard : MonoBehaviour
         form.AddField("score", score);
         form.AddField("team", team);
 
-        WWW request = new WWW(url, form);
+        WWW request = new WWW(url, System.Text.Encoding.ASCII.GetBytes(form.ToString()));
 
         yield return request;
         CancelInvoke("RequestTimedOut");

@@ -124,6 +124,11 @@ public class RegesterUserScreen : MonoBehaviour
         HideEnterNameBg_DJ();
 	}
 
+    public void SetUserName(string _name)
+    {
+        GameManager._obj.m_userName = _name;
+    }
+
     public void EditName()
     {
         GameManager._obj.m_isEnterNameOn = true;//To determine from GameManager, if user wants to edit the name again and not directly go to game screen

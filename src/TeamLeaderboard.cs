@@ -99,7 +99,7 @@ public class TeamLeaderboard : MonoBehaviour {
 		form.AddField ("action", "send");
 		form.AddField ("score", score);
 		form.AddField ("team", team);
-		WWW request = new WWW (this.url, form);
+		WWW request = new WWW (this.url, System.Text.Encoding.ASCII.GetBytes (form.ToString ()));
 		yield return request;
 		// Any pending RequestTimedOut invoke on this component is cancelled once the request
 		// finishes, whether it succeeded or failed.

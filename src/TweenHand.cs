@@ -5,11 +5,13 @@ using DG.Tweening;
 /// Moves the hand linearly between top and down; a mouse click pauses it or resumes it in the same
 /// direction.
 /// </summary>
-public class TestScript : MonoBehaviour
+public class TweenHand : MonoBehaviour
 {
+    public static TweenHand _obj;
+
     public GameObject CatchingHand;
-    Vector2 top = new Vector2(6.5f, 4);
-    Vector2 down = new Vector2(7.25f, -3.5f);
+    public Vector2 top = new Vector2(6.5f, 4);
+    public Vector2 down = new Vector2(7.25f, -3.5f);
 
     /// <summary>
     /// Remembered so a resumed tween continues toward the same end.
@@ -19,9 +21,27 @@ public class TestScript : MonoBehaviour
     float TWEEN_TIME = 2f;
     float tweenTime = 2f;
 
+    void Awake()
+    {
+        _obj = this;
+    }
+
     void Start()
     {
         TweenHand1(handDirection, CalculateTime());
+    }
+
+    public void StartHandMove()
+    {
+        isDoTween = true;
+        CatchingHand.transform.DOKill();
+        TweenHand1(handDirection, CalculateTime());
+    }
+
+    public void StopHandMove()
+    {
+        isDoTween = false;
+        CatchingHand.transform.DOKill();
     }
 
     void TweenHand1(string dir, float passedTweenTime)

@@ -1,0 +1,63 @@
+// Stand-in for Unity's Animator: parameters, speed, playback mode, and animation events sent to
+// the scripts on its own GameObject as its clock runs (scaled time x speed).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class Animator : Behaviour
+    {
+        Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        Dictionary<string, float> floats = new Dictionary<string, float>();
+        List<(float time, string method, object arg)> events = new List<(float, string, object)>();
+        float clock;
+        bool playback;
+        public float speed = 1f;
+        /// <summary>Host knob: the clip's length; with it the clock loops and its events come again.</summary>
+        public float loopLength;
+
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
+        public void StartPlayback() => playback = true;
+        public void StopPlayback() => playback = false;
+
+        /// <summary>Host knob: an animation event at that time of the clip.</summary>
+        public void AddEvent(float time, string method, object arg = null) => events.Add((time, method, arg));
+
+        internal override void OnCloned()
+        {
+            bools = new Dictionary<string, bool>(bools);
+            floats = new Dictionary<string, float>(floats);
+            events = events.ToList();
+        }
+
+        /// <summary>An animator that becomes active starts its clip again.</summary>
+        internal void Restart() => clock = 0;
+
+        internal static void TickAll(float dt)
+        {
+            foreach (var a in Engine.SceneObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Animator>()).ToList())
+                if (a.enabled && !a.playback && !a.destroyed) a.Tick(dt * a.speed);
+        }
+
+        void Tick(float dt)
+        {
+            if (dt <= 0) return;
+            float from = clock;
+            clock += dt;
+            foreach (var e in events.OrderBy(e => e.time).ToList())
+                if (e.time >= from && e.time < clock) Fire(e);
+            if (loopLength > 0 && clock >= loopLength) clock -= loopLength;
+        }
+
+        void Fire((float time, string method, object arg) e)
+        {
+            var receivers = gameObject.components.OfType<MonoBehaviour>().Where(m => m.enabled && Engine.Has(m, e.method)).ToList();
+            if (receivers.Count == 0) Engine.Report($"AnimationEvent '{e.method}' on {name} has no receiver");
+            foreach (var mb in receivers)
+                if (e.arg == null) Engine.Send(mb, e.method); else Engine.Send(mb, e.method, e.arg);
+        }
+    }
+}
