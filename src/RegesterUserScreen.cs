@@ -101,6 +101,7 @@ public class RegesterUserScreen : MonoBehaviour
                 m_name = m_name.Remove(GameManager._obj.maxNameLength, m_name.Length - GameManager._obj.maxNameLength);
                 m_name += "..";
             }
+            WelcomeText.GetComponent<Text>().text = "Welcome " + m_name;
             EditButn.SetActive(true);
             WelcomeText.SetActive(true);
         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 /// <summary>Each test starts from a fresh engine, device and data folder.</summary>
 public abstract class GameTest : IDisposable
@@ -21,8 +22,20 @@ public abstract class GameTest : IDisposable
         return go.AddComponent<GameManager>();
     }
 
+    /// <summary>Starts the game as the console host does, on this test's data folder.</summary>
+    protected void StartGame() => Example.GameHost.Start(DataDir, null);
+
+    /// <summary>Runs console host commands, as a player types them.</summary>
+    protected static void Run(params string[] lines)
+    {
+        foreach (string line in lines) Assert.True(Example.GameHost.Run(line), line);
+    }
+
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
     public void Dispose()
     {
+        Example.GameHost.Stop();
         Engine.Reset();
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
     }

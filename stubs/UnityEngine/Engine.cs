@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace UnityEngine
 {
     public static class Engine
@@ -146,6 +148,7 @@ namespace UnityEngine
                 try { builder(); }
                 finally { building = false; }
                 foreach (var go in objects.Skip(first).ToList()) Wake(go, false);
+                RunDestroyQueue();
                 SceneLoaded?.Invoke(name);
             }
         }

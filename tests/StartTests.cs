@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests : GameTest
+{
+    const string Register = "type ravi|click ContinueGame|wait 2";
+
+    [Fact]
+    public void FirstStartAsksForANameAndTheNextStartWelcomesThePlayer()
+    {
+        StartGame();
+        var enterName = GameObject.Find("EnterName").GetComponent<RectTransform>();
+        Assert.Equal(Vector2.zero, enterName.anchoredPosition);
+        Assert.Null(GameObject.Find("WelcomeText"));
+
+        Run(Register.Split('|'));
+        Run("click AvatarOptionSelected", "click Avatar3", "click AvatarSelected", "wait 1");
+        Assert.Equal(1, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
+
+        StartGame();
+        Assert.Contains("Welcome Ravi", Example.GameHost.Show());
+        Assert.NotEqual(Vector2.zero, GameObject.Find("EnterName").GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(0f, GameObject.Find("PlayBtn").GetComponent<RectTransform>().anchoredPosition.x);
+        Assert.Empty(Engine.Reports);
+    }
+
+    public static IEnumerable<object[]> Routes()
+    {
+        yield return new object[] { "ModeSelection", "click PlayBtn" };
+        yield return new object[] { "CWCTeamSelection", "click PlayBtn|click OnCWCSelected" };
+        yield return new object[] { "IPLTeamSelection", "click PlayBtn|click OnIPLSelected" };
+        yield return new object[] { "MatchSelection", "click PlayBtn|click OnCWCSelected|click SelectTeam:IND" };
+        foreach (string team in Example.Scenes.CwcTeams)
+            yield return new object[] { team, $"click PlayBtn|click OnCWCSelected|click SelectTeam:{team}|click PlayGame:1" };
+        foreach (string team in Example.Scenes.IplTeams)
+            yield return new object[] { team, $"click PlayBtn|click OnIPLSelected|click SelectTeam:{team}|click PlayGame:3" };
+        yield return new object[] { "ChallengeModePlay", "click PlayBtn|click OnChallengeSelected" };
+        yield return new object[] { "KnockoutModePlay", "click PlayBtn|click OnKnockoutSelected" };
+        yield return new object[] { "PracticeModePlay", "click PlayBtn|click OnPracticeSelected" };
+        // One wicket and no tap: the ball is bowled and the game moves on.
+        yield return new object[] { "GameOverScene", "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:1|wait 15" };
+    }
+
+    [Theory]
+    [MemberData(nameof(Routes))]
+    public void EverySceneIsReachedThroughTheButtonsWithItsScriptsAwake(string scene, string route)
+    {
+        StartGame();
+        Run(Register.Split('|'));
+        Run(route.Split('|'));
+        Run("wait 0.5");
+
+        Assert.Equal(scene, Scene);
+        var scripts = Engine.SceneObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        Assert.NotEmpty(scripts);
+        Assert.All(scripts, s => Assert.True(s.awoken && s.started, s.GetType().Name + " on " + s.name));
+        Assert.Empty(Engine.Reports);
+    }
+}
