@@ -17,6 +17,9 @@ namespace Example
 
         static CricketServer.GameServer server;
 
+        /// <summary>The in-process game server; null before Start, after Stop, or when a URL names another.</summary>
+        public static CricketServer.GameServer Server => server;
+
         /// <summary>Starts the game: the server (unless url names one), the data folder, IntroScene.</summary>
         public static void Start(string dataDir, string url)
         {
@@ -49,7 +52,7 @@ namespace Example
                 case "": return true;
                 case "click": Click(arg); break;
                 case "type": NameField?.Invoke(arg); break;
-                case "tap": Engine.Press(KeyCode.Mouse0); break;
+                case "tap": Tap(); break;
                 case "tapat": TapAt(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return true;
                 case "back": Engine.Press(KeyCode.Escape); break;
                 case "wait": Engine.RunSeconds(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return true;
@@ -74,17 +77,24 @@ namespace Example
             else if (!button.Click()) Console.WriteLine("button " + name + " is not interactable");
         }
 
-        /// <summary>Waits (at most 10 s) until the bowled ball's x is at most x, then taps.</summary>
+        /// <summary>Waits (at most 10 s) until the newest bowled ball's x is at most x, then taps.</summary>
         static void TapAt(float x)
         {
             for (int i = 0; i < 600; i++)
             {
-                var ball = Engine.SceneObjects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponent<BallMoveController>() != null);
+                var ball = Engine.SceneObjects.LastOrDefault(o => o.activeInHierarchy && o.GetComponent<BallMoveController>() != null);
                 if (ball != null && ball.transform.position.x <= x) break;
                 Engine.RunFrames(1, Frame);
             }
-            Engine.Press(KeyCode.Mouse0);
+            Tap();
             Engine.RunFrames(1, Frame);
+        }
+
+        /// <summary>A tap on the screen, off every button: the EventSystem drops its selection.</summary>
+        static void Tap()
+        {
+            UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject = null;
+            Engine.Press(KeyCode.Mouse0);
         }
 
         /// <summary>The scene's name and every active Text as "path: text".</summary>

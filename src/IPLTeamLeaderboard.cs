@@ -256,7 +256,7 @@ public class IPLTeamLeaderboard : MonoBehaviour
         for (int i = 0; i < 8; i++)
         {
             TeamNameText[i].text = "" +
-                 PlayerPrefs.GetInt("Score_" + (i + 1)).ToString("##,###");
+                 PlayerPrefs.GetInt("IPL_Score_" + (i + 1)).ToString("##,###");
 
             // The team at each slot comes from the stored table, which has the seeded order or the
             // last server order, not from OfflineTeamName.

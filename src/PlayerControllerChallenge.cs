@@ -418,6 +418,7 @@ public class PlayerControllerChallenge : MonoBehaviour
 				int WIN = PlayerPrefs.GetInt("TOTAL_WINS");
 				WIN += 1;
 				PlayerPrefs.SetInt("TOTAL_WINS",WIN);
+				GameManager._obj.ACH_TotalWins();
 				MatchFinishPopUp.transform.GetChild(3).GetComponent<Text>().text = "YOU WON BY";
 				MatchFinishPopUp.transform.GetChild(4).GetComponent<Text>().fontSize = 60;
 				string WicketWon = (GameManager._obj.numberOfWicketsLeft - WICKETS_FALLEN).ToString();

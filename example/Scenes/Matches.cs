@@ -1,31 +1,24 @@
 // The match scenes: the 14 CWC and 8 IPL team scenes (PlayerController), ChallengeModePlay,
 // KnockoutModePlay and PracticeModePlay. Batting runs only through the physics stand-in:
 //
-// Layout (world units; camera at 0, orthographic size 5, 16:9, so the screen is x -8.89..8.89,
-// y -5..5):
-// - Bowled ball: BallMoveController puts it at (11, -0.5) and moves it -0.231 in x a frame, its y by
-//   -0.060/-0.065/-0.072/-0.072/-0.075 for ball numbers 1-5, bouncing once below y -3.73. The
-//   first x at or below -4.015 is -4.246 (frame 66; -4.015 itself rounds above it in float), where
-//   its y is -3.16/-3.02/-2.79/-2.95/-2.81: there a struck ball is replaced by the bat ball.
-//   Not struck, it reaches the Stumps at frames 71-73 (x -5.40..-5.86, y -2.98..-2.47).
-// - Stumps at (-5.5, -2.8), box 0.6 x 1.6 (y -3.6..-2.0), behind the batsman at (-4.2, -2.4) and
-//   clear of the bat ball's start.
-// - Bat ball: mass 0.5, gravity scale 2.4, box 0.15: AddForce (1000, Fy) gives v = (40, 0.04 Fy),
-//   so x gains 0.8 a physics step and the ball reaches the zone column at x 19.75 in 30 steps
-//   (0.6 s). That is 1.72 s after the throw, before PlayerController's CheckForDotBall at 2 s,
-//   which would otherwise reset the six streak of the free hit before each six scores.
-// - Zones, children of Runs_container (which the controllers move to x 8.89 - 1.12 = 7.77): one
-//   column x 19.75..23.75, stacked One y -12..-4.95, Two -4.95..-2.08, Four -2.08..-0.52,
-//   Three -0.52..3.45, Six 3.45..16. Six forces (480-760) arrive at y 3.98..11.07, three forces
-//   (300-420) at -0.34..2.91, two forces 0-80 at -7.54..-5.25 (One), 120-200 at -4.66..-2.37
-//   (Two), 240-270 at -1.78..-0.69 (Four); every arrival is at least 0.095 clear of a zone edge.
-//   The column has to be that far out: a three force's slope exceeds a two force's by only 0.03
-//   while y0 varies by 0.38 between ball numbers, so the two classes part only after 12.7 units.
-// - Catching hand: the controllers tween it between (SCREEN_SIZE.x - 3, 4) and
-//   (SCREEN_SIZE.x - 2.5, -3.5), x 5.89..6.39, where struck balls pass at y -4.0..4.3; a tap
-//   stops it (TweenHand), and a bat ball that meets its 1.0 x 1.0 box (wider than the ball's
-//   0.8 step) is caught.
+// Layout (world units; the camera shows x -8.89..8.89, y -5..5):
+// - Bowled ball (kinematic, box 0.2): from (11, -0.5), -0.231 in x a frame, bouncing once below
+//   y -3.73. Its first x at or below -4.015 is -4.246 (frame 66; float sums keep frame 65 just
+//   above), at y -3.16/-3.02/-2.79/-2.95/-2.81 for ball numbers 1-5: there a struck ball turns
+//   into the bat ball. Unstruck, it meets the Stumps (-5.5, -2.8; box 0.6 x 1.6) at frames 71-73.
+// - Bat ball (mass 0.5, gravity scale 2.4, box 0.15): AddForce (1000, Fy) gives v = (40, 0.04 Fy),
+//   0.8 in x a physics step; it reaches the zones at x 19.75 after 30 steps (0.6 s), 1.72 s after
+//   the throw, so a six scores before PlayerController's CheckForDotBall (2 s) resets the streak.
+// - Zones (children of Runs_container, which the controllers move to x 7.77), one column
+//   x 19.75..23.75: One y -12..-4.95, Two ..-2.08, Four ..-0.52, Three ..3.45, Six ..16. Arrivals:
+//   six forces y 3.98..11.07, three forces -0.34..2.91, two forces 0-80 -7.54..-5.25 (One),
+//   120-200 -4.66..-2.37 (Two), 240-270 -1.78..-0.69 (Four), each at least 0.095 clear of an edge.
+//   The column must be that far out: three and two forces differ in slope by only 0.03 while y0
+//   differs by 0.38 between ball numbers, so they part only after 12.7 units of flight.
+// - Catching hand (box 1 x 1, wider than a ball step) tweened between (5.89, 4) and (6.39, -3.5),
+//   where struck balls pass at y -4.0..4.3; a tap stops it (TweenHand), and a ball meeting it is out.
 // Zones, stumps and hand have no rigidbody, so their overlaps with each other send nothing.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -92,7 +85,7 @@ namespace Example
                 pc.CatchingHand = m.hand;
                 pc.CountDownObj = m.countDown;
                 pc.SplitCountDown = m.split;
-                pc._FreeHitBallImages = new System.Collections.Generic.List<Sprite> { Kit.Art("FreeHitBall"), Kit.Art("FreeHitBall_Six") };
+                pc._FreeHitBallImages = new List<Sprite> { Kit.Art("FreeHitBall"), Kit.Art("FreeHitBall_Six") };
                 pc._FreeHitCounter = freeHit;
                 pc._FreeHitMessage = message;
                 pc._DailyPrizeRuns = prize;
