@@ -13,11 +13,8 @@ namespace UnityEngine
         float clock;
         bool playback;
         public float speed = 1f;
-        /// <summary>Host knob: the clip's length; with it the clock loops and its events come again.</summary>
-        public float loopLength;
 
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void StartPlayback() => playback = true;
@@ -49,7 +46,6 @@ namespace UnityEngine
             clock += dt;
             foreach (var e in events.OrderBy(e => e.time).ToList())
                 if (e.time >= from && e.time < clock) Fire(e);
-            if (loopLength > 0 && clock >= loopLength) clock -= loopLength;
         }
 
         void Fire((float time, string method, object arg) e)

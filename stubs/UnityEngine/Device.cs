@@ -38,13 +38,11 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { Android }
 
     public static class Application
     {
         public static string persistentDataPath { get { Directory.CreateDirectory(Device.DataPath); return Device.DataPath; } }
         public static NetworkReachability internetReachability => Device.Reachability;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
         public static int targetFrameRate { get; set; } = 60;
         public static string loadedLevelName => Engine.activeScene;
         public static void OpenURL(string url) => Device.Print("open url: " + url);
@@ -71,7 +69,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { }
         public static void LogError(object message) => Engine.Report(message?.ToString());
     }
 
@@ -106,10 +103,6 @@ namespace UnityEngine
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) =>
             values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
-        public static void DeleteAll() { values.Clear(); Save(); }
-        public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(values));
     }
 
     /// <summary>Play Games: what was reported, kept in memory and printed.</summary>

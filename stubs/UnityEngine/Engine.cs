@@ -29,8 +29,6 @@ namespace UnityEngine
 
         /// <summary>What the scripts reported: messages with no method, exceptions, errors.</summary>
         public static readonly List<string> Reports = new List<string>();
-        /// <summary>Called once for each scene that finished loading, with its name.</summary>
-        public static event Action<string> SceneLoaded;
 
         class InvokeCall { public MonoBehaviour target; public string method; public float at, repeat; }
 
@@ -78,7 +76,6 @@ namespace UnityEngine
             foreach (var go in objects.ToList()) MarkDestroyed(go);
             objects.Clear(); kept.Clear(); builders.Clear(); invokes.Clear(); coroutines.Clear();
             destroyQueue.Clear(); pressedNext.Clear(); pressedNow.Clear(); waking.Clear(); Reports.Clear();
-            SceneLoaded = null;
             pendingScene = null; building = false; activeScene = ""; frame = 0;
             Time.Reset();
             Device.Reset();
@@ -149,7 +146,6 @@ namespace UnityEngine
                 finally { building = false; }
                 foreach (var go in objects.Skip(first).ToList()) Wake(go, false);
                 RunDestroyQueue();
-                SceneLoaded?.Invoke(name);
             }
         }
 
@@ -402,9 +398,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour mb, string method) =>
             invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
 
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            invokes.Any(i => i.target == (object)mb && i.method == method);
-
         static void RunInvokes()
         {
             foreach (var call in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
@@ -509,23 +502,19 @@ namespace UnityEngine
         static float timeScaleField = 1f;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount => Engine.frame;
         public static float timeScale { get => timeScaleField; set => timeScaleField = Math.Max(0f, value); }
 
         internal static void Advance(float dt)
         {
             unscaledDeltaTime = dt;
-            unscaledTime += dt;
             deltaTime = dt * timeScaleField;
             time += deltaTime;
         }
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
+            time = deltaTime = unscaledDeltaTime = 0;
             timeScaleField = 1f;
         }
     }

@@ -130,7 +130,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, methodName, null);
@@ -139,8 +138,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.Top == routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// <summary>About z, self and world turn alike.</summary>
@@ -180,7 +177,6 @@ namespace UnityEngine
             get => parentField == null ? localRotation : parentField.rotation * localRotation;
             set => localRotation = parentField == null ? value : Quaternion.Euler(0, 0, value.eulerAngles.z - parentField.rotation.eulerAngles.z);
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public void Rotate(Vector3 eulers) => localRotation = Quaternion.Euler(0, 0, localRotation.eulerAngles.z + eulers.z);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
@@ -203,7 +199,6 @@ namespace UnityEngine
             parentField.children.Remove(this);
             parentField.children.Insert(Math.Min(index, parentField.children.Count), this);
         }
-        public int GetSiblingIndex() => parentField == null ? 0 : parentField.children.IndexOf(this);
 
         /// <summary>A direct child by name, active or not; a path of names separated by '/' goes down.</summary>
         public Transform Find(string n)

@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-
     public sealed class Rigidbody2D : Component
     {
         public Vector2 velocity;
@@ -16,17 +14,13 @@ namespace UnityEngine
         public float gravityScale = 1f;
         public bool isKinematic;
 
-        /// <summary>Force: velocity += force / mass x the fixed step; Impulse: velocity += force / mass.</summary>
-        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-        public void AddForce(Vector2 force, ForceMode2D mode) =>
-            velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
+        /// <summary>A force over one fixed step: velocity += force / mass x the step.</summary>
+        public void AddForce(Vector2 force) => velocity += force / mass * Time.fixedDeltaTime;
     }
 
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
-        public PhysicsMaterial2D sharedMaterial;
         internal virtual Vector2 Size => Vector2.zero;
 
         internal Rigidbody2D Body
@@ -72,7 +66,6 @@ namespace UnityEngine
     public sealed class PhysicsMaterial2D : Object
     {
         public float bounciness;
-        public float friction = 0.4f;
     }
 
     public static class Physics2D

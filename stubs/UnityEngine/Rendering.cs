@@ -35,17 +35,15 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, loop;
-        public float volume = 1f, spatialBlend;
+        public bool mute;
+        public float spatialBlend;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) { }
     }
 
     public static class AudioListener
     {
         public static bool pause;
-        public static float volume = 1f;
     }
 }
