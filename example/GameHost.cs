@@ -51,7 +51,7 @@ namespace Example
             {
                 case "": return true;
                 case "click": Click(arg); break;
-                case "type": NameField?.Invoke(arg); break;
+                case "type": NameField?.Invoke(parts.Length > 1 ? parts[1] : ""); break;
                 case "tap": Tap(); break;
                 case "tapat": TapAt(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return true;
                 case "back": Engine.Press(KeyCode.Escape); break;

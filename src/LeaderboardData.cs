@@ -323,13 +323,13 @@ public class LeaderboardData : MonoBehaviour
 	{
 		int size_count = 0;
 
-		if (GameManager._obj.WICKETS_SELECTED == 1)
+		if (selectedWicket == 1)
 			size_count = m_LeaderboardData_1.Count;
-		else if (GameManager._obj.WICKETS_SELECTED == 3)
+		else if (selectedWicket == 3)
 			size_count = m_LeaderboardData_3.Count;
-		else if (GameManager._obj.WICKETS_SELECTED == 5)
+		else if (selectedWicket == 5)
 			size_count = m_LeaderboardData_5.Count;
-		else if (GameManager._obj.WICKETS_SELECTED == 10)
+		else if (selectedWicket == 10)
 			size_count = m_LeaderboardData_10.Count;
 		
 		for (int i = 0; i < size_count; i++)

@@ -296,7 +296,7 @@ public class RegesterUserScreen : MonoBehaviour
 
     IEnumerator SubmitScore(int level)
     {
-        string m_hash_key = GetHashKey(GameManager._obj.GAME_SCORE_NEW, PlayerPrefs.GetString("m_key")); //Key
+        string m_hash_key = GetHashKey(0, PlayerPrefs.GetString("m_key")); //Key
         string m_did = PlayerPrefs.GetString("m_did");
         string m_name = PlayerPrefs.GetString("m_pname");
         string m_score = "0";
