@@ -1,5 +1,6 @@
 // The start: `dotnet run --project example`, then one command a line on standard input.
-// Settings: GAME_DATA_DIR (data folder), GAME_SERVER_URL (use that server instead).
+// Settings: GAME_DATA_DIR (data folder), GAME_SERVER_URL (use that server instead),
+// GAME_PROMOTION_LINK (the game promotion's link; the intro shows the promotion when set).
 using System;
 using System.IO;
 using UnityEngine;

@@ -331,6 +331,7 @@ public class ButtonHandler : MonoBehaviour
 	{
 		SoundManager._obj.PlaySwooshSound ();
 		HidePictureScreenChild ();
+		GameManager._obj.p_isSelectPictureScreenOn = false;
 		PlayerPrefs.SetString ("PictureSelectedFrom", PictureOptSelected);
 		GameManager._obj.UI_TweenX (SelectPictureScreen, -3600f, 0.25f);
 

@@ -34,7 +34,7 @@ public class SlideShow : MonoBehaviour
         currentObj = currentObject;
         // The flag was already flipped by the tween that just finished, so true here means an
         // out-slide has just ended.
-        if (b_playForward)
+        if (!b_playForward)
             Invoke("ReverseTween", 5f);
         else
             Invoke("ForwardTween", 0);

@@ -16,6 +16,11 @@ namespace Example
             Kit.Add<SetViewPort>(Kit.MainCamera().gameObject);
             Kit.Add<TweenX>(Kit.Obj("TweenX"));
             IntroSlideShow();
+            // Over the slides: the stadium's camera flashes, the rays turning behind the logo, and
+            // the logo's opening sparkle, an effect that removes itself.
+            Kit.Add<CameraFlashController>(Kit.Obj("CameraFlash"), f => { f.xRangeMin = -8f; f.xRangeMax = 8f; f.yRangeMin = 1.5f; f.yRangeMax = 4.5f; });
+            Kit.Add<RotateObject>(Kit.Obj("LogoRays", null, 0, 3.2f), r => r.rotation = new Vector3(0, 0, 30));
+            Kit.Add<DestroyObj>(Kit.Obj("LogoSparkle", null, 0, 3.2f));
 
             var canvas = Kit.Canvas();
             var bh = Kit.Add<ButtonHandler>(Kit.UI("ButtonHandler", canvas));

@@ -31,7 +31,8 @@ namespace Example
                     return source;
                 }).ToArray();
             });
-            Kit.Add<ThirdParties>(Kit.Obj("ThirdParties"));
+            // GAME_PROMOTION_LINK: the promotion link of its config (IntroScenePlay shows the promotion when set).
+            Kit.Add<ThirdParties>(Kit.Obj("ThirdParties"), t => t.gamePromotionLink = System.Environment.GetEnvironmentVariable("GAME_PROMOTION_LINK") ?? "");
         }
     }
 }
