@@ -56,11 +56,9 @@ public class BallHitController : MonoBehaviour {
 				GameManager._obj.SIX_COUNT = 0;
 			}else if(GameManager._obj.SIX_COUNT == 3)
 			{
-				// Three sixes in a row report achievement 2. The streak then restarts, so the next
-				// three sixes report it again.
+				// Three sixes in a row report achievement 2; the streak goes on toward six.
 				ACH_INDEX = 2;
 				ThirdParties.i.ReportAchievements(GameManager._obj.ACH_ID[ACH_INDEX], GameManager._obj.ACH_LIST[ACH_INDEX], GameManager._obj.ACH_POINTS[ACH_INDEX]);
-				GameManager._obj.SIX_COUNT = 0;
 			}
 
 			// This is an exact match, so it reports only on the hit that makes the total 25, not
@@ -135,7 +133,6 @@ public class BallHitController : MonoBehaviour {
 			{
 				ACH_INDEX = 0;
 				ThirdParties.i.ReportAchievements(GameManager._obj.ACH_ID[ACH_INDEX], GameManager._obj.ACH_LIST[ACH_INDEX], GameManager._obj.ACH_POINTS[ACH_INDEX]);
-				GameManager._obj.FOUR_COUNT = 0;
 			}
 
 			if(GameManager._obj.TOTAL_FOUR_COUNT == 25)

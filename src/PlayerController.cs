@@ -776,8 +776,7 @@ public class PlayerController : MonoBehaviour
         SaveMeScreen.SetActive(false);
         b_IsGameOver = false;
 
-        // Lowering WICKETS_FALLEN does not cancel an Invoke of ShowGameOver that is already
-        // pending.
+        CancelInvoke("ShowGameOver");
         WICKETS_FALLEN -= wickets;
         wicketsLeftText.GetComponent<Text>().text = "Wickets Left : " + (GameManager._obj.WICKETS_SELECTED - WICKETS_FALLEN).ToString();
 
