@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
-using System.Text.Json;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +11,6 @@ using Xunit;
 /// <summary>Jobs 19-22: the result scene and its boards, the global leaderboard, career, Play Games.</summary>
 public class BoardTests : GameTest
 {
-    static readonly string[] Register = { "type ravi", "click ContinueGame", "wait 2" };
     const string Toast = "toast: Check Your Internet Connection!";
 
     public BoardTests() => UnityEngine.Random.InitState(2); // the balls bowled, so the match plays alike each run
@@ -49,13 +46,6 @@ public class BoardTests : GameTest
         .Where(l => ("/" + l.path).EndsWith("/" + path)).Select(l => l.text).FirstOrDefault();
 
     static Vector2 Position(string name) => GameObject.Find(name).GetComponent<RectTransform>().anchoredPosition;
-
-    static JsonNode Post(string path, object body)
-    {
-        using var http = new HttpClient();
-        var reply = http.PostAsync(Example.Kit.ServerUrl + path, new StringContent(JsonSerializer.Serialize(body))).Result;
-        return JsonNode.Parse(reply.Content.ReadAsStringAsync().Result);
-    }
 
     static string Hash(string text, string key) => Convert.ToHexString(SHA1.HashData(Encoding.ASCII.GetBytes(text + key))).ToLowerInvariant();
 

@@ -6,6 +6,9 @@ using Xunit;
 /// <summary>Each test starts from a fresh engine, device and data folder.</summary>
 public abstract class GameTest : IDisposable
 {
+    /// <summary>A new player enters a name and registers.</summary>
+    protected static readonly string[] Register = { "type ravi", "click ContinueGame", "wait 2" };
+
     protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "cricket-tests", Guid.NewGuid().ToString("N"));
 
     protected GameTest()
@@ -29,6 +32,14 @@ public abstract class GameTest : IDisposable
     protected static void Run(params string[] lines)
     {
         foreach (string line in lines) Assert.True(Example.GameHost.Run(line), line);
+    }
+
+    /// <summary>Posts a JSON body to the game server, as the scripts' requests do: seeds or reads its state.</summary>
+    protected static System.Text.Json.Nodes.JsonNode Post(string path, object body)
+    {
+        using var http = new System.Net.Http.HttpClient();
+        var reply = http.PostAsync(Example.Kit.ServerUrl + path, new System.Net.Http.StringContent(System.Text.Json.JsonSerializer.Serialize(body))).Result;
+        return System.Text.Json.Nodes.JsonNode.Parse(reply.Content.ReadAsStringAsync().Result);
     }
 
     protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;

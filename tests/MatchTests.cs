@@ -9,7 +9,7 @@ using Xunit;
 /// taps are chosen from the bowled ball's number, as a player watching the ball would.</summary>
 public class MatchTests : GameTest
 {
-    const string Register = "type ravi|click ContinueGame|wait 2|click AvatarOptionSelected|click Avatar3|click AvatarSelected|wait 1";
+    const string RegisterAndPickAvatar = "type ravi|click ContinueGame|wait 2|click AvatarOptionSelected|click Avatar3|click AvatarSelected|wait 1";
     const string Cwc = "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:";
 
     // ---- helpers ---------------------------------------------------------------------------
@@ -19,7 +19,7 @@ public class MatchTests : GameTest
     void Open(string route, int seed)
     {
         StartGame();
-        Run(Register.Split('|'));
+        Run(RegisterAndPickAvatar.Split('|'));
         string[] clicks = route.Split('|');
         Run(clicks.Take(clicks.Length - 1).ToArray());
         Random.InitState(seed);
@@ -423,7 +423,7 @@ public class MatchTests : GameTest
     public void MatchSelectionStarsFollowTheThresholdsOfEachWicketCount(int best1, int best3, int best5, int stars1, int stars3, int stars5)
     {
         StartGame();
-        Run(Register.Split('|'));
+        Run(RegisterAndPickAvatar.Split('|'));
         PlayerPrefs.SetInt("wickets_1", best1);
         PlayerPrefs.SetInt("wickets_3", best3);
         PlayerPrefs.SetInt("wickets_5", best5);

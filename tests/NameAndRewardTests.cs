@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +8,6 @@ using Xunit;
 /// <summary>Jobs 2, 3 and 8: enter a name and register, edit the name, the daily reward.</summary>
 public class NameAndRewardTests : GameTest
 {
-    static readonly string[] Register = { "type ravi", "click ContinueGame", "wait 2" };
 
     /// <summary>The scene object at that path, active or not.</summary>
     static GameObject At(string path) => Engine.SceneObjects.First(o => Example.GameHost.PathOf(o.transform) == path);
@@ -26,13 +23,7 @@ public class NameAndRewardTests : GameTest
     static TimeSpan Countdown() => TimeSpan.Parse(At("Canvas/DailyRewards/NextRewardPopup/Text").GetComponent<Text>().text.Split('\n')[1]);
 
     /// <summary>The server's reply to the global leaderboard request for this player and level.</summary>
-    static JsonNode ServerBoard(int level)
-    {
-        string body = "{\"dId\":\"" + PlayerPrefs.GetString("m_did") + "\",\"level\":" + level + "}";
-        using var http = new HttpClient();
-        var reply = http.PostAsync(Example.GameHost.Server.Url + "get_leaderboard.php", new StringContent(body, Encoding.ASCII)).Result;
-        return JsonNode.Parse(reply.Content.ReadAsStringAsync().Result)["data"];
-    }
+    static JsonNode ServerBoard(int level) => Post("get_leaderboard.php", new { dId = PlayerPrefs.GetString("m_did"), level })["data"];
 
     /// <summary>Offline, the player then scores in a match and comes back to the intro online:
     /// the zero scores are still signed for the zero they send.</summary>

@@ -5,8 +5,6 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    const string Register = "type ravi|click ContinueGame|wait 2";
-
     [Fact]
     public void FirstStartAsksForANameAndTheNextStartWelcomesThePlayer()
     {
@@ -15,7 +13,7 @@ public class StartTests : GameTest
         Assert.Equal(Vector2.zero, enterName.anchoredPosition);
         Assert.Null(GameObject.Find("WelcomeText"));
 
-        Run(Register.Split('|'));
+        Run(Register);
         Run("click AvatarOptionSelected", "click Avatar3", "click AvatarSelected", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
 
@@ -48,7 +46,7 @@ public class StartTests : GameTest
     public void EverySceneIsReachedThroughTheButtonsWithItsScriptsAwake(string scene, string route)
     {
         StartGame();
-        Run(Register.Split('|'));
+        Run(Register);
         Run(route.Split('|'));
         Run("wait 0.5");
 
