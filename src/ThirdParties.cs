@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Analytics;
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
