@@ -128,6 +128,7 @@ public class PlayerController : MonoBehaviour
         GameManager._obj.isCountDownOn = true;
 
         saveMeCount=0;
+        GameManager._obj.b_isSaveMeScreen = false;
         GameManager._obj.BALLS_FACED=0;
         GameManager._obj.SIX_COUNT = 0;
         GameManager._obj.FOUR_COUNT = 0;
@@ -654,7 +655,7 @@ public class PlayerController : MonoBehaviour
 
         // The innings ends once wickets fallen reach the number chosen. The highest score is taken
         // from the list, which holds at least one entry because the last wicket added one.
-        // saveMeCount counts these endings.
+        // saveMeCount counts these endings: the first shows the save-me screen, a later one the result.
         if(WICKETS_FALLEN>=GameManager._obj.WICKETS_SELECTED)
         {
             GameManager._obj._currentStats.s_totalRuns=GameManager._obj.GAME_SCORE;
@@ -664,7 +665,15 @@ public class PlayerController : MonoBehaviour
             saveMeCount++;
             b_IsGameOver = true;
             CancelInvoke("ThrowBall");
-            Invoke("ShowGameOver",2f);
+            if (saveMeCount == 1)
+            {
+                GameManager._obj.b_isSaveMeScreen = true;
+                SaveMeScreen.SetActive(true);
+            }
+            else
+            {
+                Invoke("ShowGameOver",2f);
+            }
 
 
             

@@ -17,11 +17,11 @@ public class BoardTests : GameTest
 
     // ---- helpers ---------------------------------------------------------------------------
 
-    /// <summary>Runs the player's lines, then waits (at most 90 s) for the result scene.</summary>
+    /// <summary>Runs the player's lines, then waits (at most 90 s) for the result scene, skipping the save-me screen.</summary>
     static void ToResult(params string[] lines)
     {
         Run(lines);
-        for (int i = 0; i < 90 && Scene != "GameOverScene"; i++) Run("wait 1");
+        for (int i = 0; i < 90 && Scene != "GameOverScene"; i++) Run(GameManager._obj.b_isSaveMeScreen ? "click OnSkipClicked" : "wait 1");
         Run("wait 1");
         Assert.Equal("GameOverScene", Scene);
     }

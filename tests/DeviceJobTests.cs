@@ -219,10 +219,12 @@ public class DeviceJobTests : GameTest
     {
         StartGame();
         Run(Register);
-        Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 1");
-        PlayerController._obj.SaveMeScreen.SetActive(true); // no script shows it (job 29)
+        Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 15");
         Run("click OnSkipClicked", "wait 1");
         Assert.Equal("GameOverScene", Scene);
+        // The next match's back key pauses it again.
+        Run("click Replay", "click SelectTeam:IND", "click PlayGame:1", "wait 1", "back");
+        Assert.True(GameManager._obj.b_isGamePaused);
     }
 
     // ---- Job 24: share -----------------------------------------------------------------------
@@ -282,7 +284,8 @@ public class DeviceJobTests : GameTest
         yield return new object[] { "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:10|wait 1", "IND paused" };
         yield return new object[] { "click PlayBtn|click OnChallengeSelected|wait 1", "ModeSelection" };
         yield return new object[] { "click PlayBtn|click OnKnockoutSelected|wait 1", "ModeSelection" };
-        yield return new object[] { "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:1|wait 15", "IntroScene" };
+        yield return new object[] { "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:1|wait 15", "GameOverScene" };
+        yield return new object[] { "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:1|wait 15|click OnSkipClicked|wait 1", "IntroScene" };
     }
 
     [Theory]
@@ -424,7 +427,7 @@ public class DeviceJobTests : GameTest
     {
         StartGame();
         Run(Register);
-        Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 15", "wait 1.5");
+        Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 15", "click OnSkipClicked", "wait 1.5");
         Assert.Equal("GameOverScene", Scene);
         Assert.True(Obj("Result").GetComponent<StatsAnim>().started);
         Assert.True(Obj("Stars").GetComponent<EventCompletion>().started);

@@ -153,14 +153,13 @@ public class MatchTests : GameTest
         Assert.Equal("Wickets Left : 1", Text("WicketsLeftText"));
         Assert.Equal(1, GameManager._obj._currentStats.s_catchout);
 
-        // The last wicket: the game moves on two seconds later.
+        // The last wicket: the save-me screen shows and the match waits on it.
         NextBall();
         Run("wait 1.5");
         Assert.Equal("Wickets Left : 0", Text("WicketsLeftText"));
-        Run("wait 1.4");
+        Assert.True(Active("SaveMeScreen"));
+        Run("wait 3");
         Assert.Equal("IND", Scene);
-        Run("wait 0.7");
-        Assert.Equal("GameOverScene", Scene);
         Assert.Equal(18, GameManager._obj.GAME_SCORE);
         Assert.Empty(Engine.Reports);
     }
@@ -185,8 +184,7 @@ public class MatchTests : GameTest
         Assert.False(GameManager._obj._freeHitShot);
         Play("N");
         Assert.Equal("Wickets Left : 0", Text("WicketsLeftText"));
-        Run("wait 1.5");
-        Assert.Equal("GameOverScene", Scene);
+        Assert.True(Active("SaveMeScreen"));
     }
 
     [Fact]
@@ -392,14 +390,22 @@ public class MatchTests : GameTest
         NextBall();
         Run("wait 1.5");
         Assert.Equal("Wickets Left : 0", Text("WicketsLeftText"));
-        // No script shows the save-me screen: this is its button's call.
-        PlayerController._obj.OnSaveMe(1);
+        Run("click OnSaveMe:1");
+        Assert.False(Active("SaveMeScreen"));
         Assert.Equal("Wickets Left : 1", Text("WicketsLeftText"));
         Play("S");
         Assert.Equal("IND", Scene);
         Assert.Equal(2, GameManager._obj.BALLS_FACED);
         Assert.Equal("IND : 6", Text("ScoreText"));
         Assert.Equal("Wickets Left : 1", Text("WicketsLeftText"));
+
+        // The next ending goes on to the result two seconds later.
+        NextBall();
+        Run("wait 1.5");
+        Assert.Equal("Wickets Left : 0", Text("WicketsLeftText"));
+        Assert.False(Active("SaveMeScreen"));
+        Run("wait 2");
+        Assert.Equal("GameOverScene", Scene);
     }
 
     // ---- stars (job 28) ---------------------------------------------------------------------------
@@ -409,7 +415,7 @@ public class MatchTests : GameTest
     {
         Open(Cwc + "1", 1);
         Play("SSSSSN");
-        Run("wait 1.5");
+        Run("click OnSkipClicked", "wait 1.5");
         Assert.Equal("GameOverScene", Scene);
         Assert.Equal(2, Stars("Result/Stars"));   // 30 runs: 25 <= 30 < 50
         Run("click MainMenu", "wait 1", "click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND");

@@ -42,7 +42,7 @@ public class NameAndRewardTests : GameTest
         if (offline)
         {
             UnityEngine.Random.InitState(2); // this seed's one tap scores
-            Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 4", "tapat 0", "wait 25");
+            Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 4", "tapat 0", "wait 25", "click OnSkipClicked", "wait 1");
             Assert.True(GameManager._obj.GAME_SCORE > 0);
             Assert.Equal(0, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
             Run("net on", "click MainMenu");

@@ -37,8 +37,8 @@ public class StartTests : GameTest
         yield return new object[] { "ChallengeModePlay", "click PlayBtn|click OnChallengeSelected" };
         yield return new object[] { "KnockoutModePlay", "click PlayBtn|click OnKnockoutSelected" };
         yield return new object[] { "PracticeModePlay", "click PlayBtn|click OnPracticeSelected" };
-        // One wicket and no tap: the ball is bowled and the game moves on.
-        yield return new object[] { "GameOverScene", "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:1|wait 15" };
+        // One wicket and no tap: the ball is bowled; Skip on the save-me screen moves on.
+        yield return new object[] { "GameOverScene", "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:1|wait 15|click OnSkipClicked" };
     }
 
     [Theory]
