@@ -27,7 +27,7 @@ namespace Example
             Engine.Reset();
             if (string.IsNullOrEmpty(url))
             {
-                server ??= CricketServer.GameServer.Start();
+                server ??= CricketServer.GameServer.Start(Path.Combine(dataDir, "server.json"));
                 url = server.Url;
             }
             Kit.ServerUrl = url.EndsWith("/") ? url : url + "/";

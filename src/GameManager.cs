@@ -462,33 +462,32 @@ public class GameManager : MonoBehaviour
     }
     /// <summary>
     /// Wins are read from the TOTAL_WINS preference, which must be updated before this call.
-    /// Exactly 100 wins still falls into the "more than 50" branch.
     /// </summary>
     public void ACH_TotalWins()
     {
         int totalWins = PlayerPrefs.GetInt("TOTAL_WINS");
 
-        if (totalWins > 100)
+        if (totalWins > 99)
         {
             ThirdParties.i.ReportAchievements(_obj.ACH_ID[20], _obj.ACH_LIST[20], _obj.ACH_POINTS[20]);
         }
-        else if (totalWins > 50)
+        else if (totalWins > 49)
         {
             ThirdParties.i.ReportAchievements(_obj.ACH_ID[19], _obj.ACH_LIST[19], _obj.ACH_POINTS[19]);
         }
-        else if (totalWins > 20)
+        else if (totalWins > 19)
         {
             ThirdParties.i.ReportAchievements(_obj.ACH_ID[18], _obj.ACH_LIST[18], _obj.ACH_POINTS[18]);
         }
-        else if (totalWins > 10)
+        else if (totalWins > 9)
         {
             ThirdParties.i.ReportAchievements(_obj.ACH_ID[17], _obj.ACH_LIST[17], _obj.ACH_POINTS[17]);
         }
-        else if (totalWins > 5)
+        else if (totalWins > 4)
         {
             ThirdParties.i.ReportAchievements(_obj.ACH_ID[16], _obj.ACH_LIST[16], _obj.ACH_POINTS[16]);
         }
-        else if (totalWins > 1)
+        else if (totalWins > 0)
         {
             ThirdParties.i.ReportAchievements(_obj.ACH_ID[15], _obj.ACH_LIST[15], _obj.ACH_POINTS[15]);
         }

@@ -202,7 +202,7 @@ public class KnockoutLeaderboardData : MonoBehaviour
 
     /// <summary>
     /// Strips are only ever added, never removed, so the pool grows to the largest count seen. A
-    /// shorter later list leaves the extra rows showing old text.
+    /// shorter later list hides the extra rows.
     /// </summary>
     private void SetGridSize()
     {
@@ -217,6 +217,8 @@ public class KnockoutLeaderboardData : MonoBehaviour
                 this.LeaderboardStripArray.Add(gameObject);
             }
         }
+        for (int index = 0; index < this.LeaderboardStripArray.Count; ++index)
+            this.LeaderboardStripArray[index].SetActive(index < count);
         RectTransform component = this.transform.GetComponent<RectTransform>();
         // Up to 10 rows fit the base size. Each row beyond that adds 33 units of height, so 25
         // rows give a height of 33 × 15 = 495.

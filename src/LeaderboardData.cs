@@ -343,6 +343,8 @@ public class LeaderboardData : MonoBehaviour
 				LeaderboardStripArray.Add(go);
 			}
 		}
+		for (int i = 0; i < LeaderboardStripArray.Count; i++)
+			LeaderboardStripArray[i].SetActive(i < size_count);
 
 		RectTransform rt = transform.GetComponent<RectTransform>();
 		if (size_count > 10)

@@ -644,13 +644,13 @@ public class PlayerController : MonoBehaviour
             GameManager._obj.ACH_TotalScore();
         }
         
-        GameManager._obj.ACH_GameScore();
         
         // Plays the milestone sound each time the score enters a new 50-run band, e.g. going from
         // 98 to 104 moves range1 from 1 to 2.
         CheckMileStones(50);
         
         GameManager._obj.GAME_SCORE = GAME_SCORE;
+        GameManager._obj.ACH_GameScore();
         wicketsLeftText.GetComponent<Text>().text = "Wickets Left : " + (GameManager._obj.WICKETS_SELECTED - WICKETS_FALLEN).ToString();
 
         // The innings ends once wickets fallen reach the number chosen. The highest score is taken
@@ -1004,6 +1004,7 @@ public class PlayerController : MonoBehaviour
     {
         b_isResuming = true;
         GameManager._obj.b_isGamePaused = false;
+        StopCoroutine("PauseAll");
         Time.timeScale = 1;
         SoundManager._obj.PlaySwooshSound();
         pauseScreen.SetActive(false);

@@ -362,9 +362,9 @@ public class PlayerControllerChallenge : MonoBehaviour
 		if (GameManager._obj.TOTAL_GAME_SCORE >= 10000) {
 			GameManager._obj.ACH_TotalScore();
 		}
-		GameManager._obj.ACH_GameScore();
 		CheckMileStones(50);
 		GameManager._obj.GAME_SCORE = GAME_SCORE;
+		GameManager._obj.ACH_GameScore();
 		// Balls left are counted from the numberOfBallsLeft limit minus the balls faced. Wickets
 		// left are counted the same way from numberOfWicketsLeft.
 		int BALLS_LEFT = GameManager._obj.numberOfBallsLeft - GameManager._obj.BALLS_FACED;
@@ -728,6 +728,7 @@ public class PlayerControllerChallenge : MonoBehaviour
 		// Sets the flag that makes Update skip the next frame.
 		b_isResuming = true;
 		GameManager._obj.b_isGamePaused = false;
+		StopCoroutine("PauseAll");
         Time.timeScale = 1;
 		SoundManager._obj.PlaySwooshSound();
 		pauseScreen.SetActive(false);

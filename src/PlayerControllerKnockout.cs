@@ -353,9 +353,9 @@ public class PlayerControllerKnockout : MonoBehaviour
             GameManager._obj.ACH_TotalScore();
         }
 
-		GameManager._obj.ACH_GameScore ();
 		CheckMileStones (50);
 		GameManager._obj.GAME_SCORE = GAME_SCORE;
+		GameManager._obj.ACH_GameScore ();
 
 		wicketsLeftText.GetComponent<Text> ().text = "Wickets Left : " + (GameManager._obj.WICKETS_SELECTED - WICKETS_FALLEN).ToString ();
 		// WICKETS_SELECTED is set to 1 in Awake, so the first wicket ends the game.
@@ -606,6 +606,7 @@ public class PlayerControllerKnockout : MonoBehaviour
     {
         b_isResuming = true;
         GameManager._obj.b_isGamePaused = false;
+        StopCoroutine("PauseAll");
         Time.timeScale = 1;
         SoundManager._obj.PlaySwooshSound();
         pauseScreen.SetActive(false);

@@ -326,10 +326,10 @@ public class PlayerControllerPractice : MonoBehaviour
         {
             GameManager._obj.ACH_TotalScore();
         }
-        GameManager._obj.ACH_GameScore();
 
         CheckMileStones(50);
         GameManager._obj.GAME_SCORE = GAME_SCORE;
+        GameManager._obj.ACH_GameScore();
 
         // WICKETS_FALLEN is never incremented in this class, so this is true only if
         // WICKETS_SELECTED is 0 or less.
@@ -658,6 +658,7 @@ public class PlayerControllerPractice : MonoBehaviour
         b_isResuming = true;
 
         GameManager._obj.b_isGamePaused = false;
+        StopCoroutine("PauseAll");
         Time.timeScale = 1;
         SoundManager._obj.PlaySwooshSound();
         pauseScreen.SetActive(false);

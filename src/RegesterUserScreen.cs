@@ -17,8 +17,8 @@ public class RegesterUserScreen : MonoBehaviour
                     link_update_score,
                     link_badwords;
 
-    List<string> BadWords = new List<string>(new string[] { "shit", "fuck", "asshole", "bitches", "bitch", "cunt", "cock", "nigger", "bastard", "faggot", "suck", "dick", "crap", "blows", "fag", "ass" , "gay", "chut", "choot", "lund", "land" });
-    List<string> addNaughtyWords = new List<string>(new string[] { "shoot", "fool", "animal", "dogs", "dog", "corn", "rooster", "newbie", "plaster", "piglet", "rock", "deck", "rap", "shows", "pig", "donkey", "happy", "bhut", "bhoot", "leaf", "leaf" });
+    static List<string> BadWords = new List<string>(new string[] { "shit", "fuck", "asshole", "bitches", "bitch", "cunt", "cock", "nigger", "bastard", "faggot", "suck", "dick", "crap", "blows", "fag", "ass" , "gay", "chut", "choot", "lund", "land" });
+    static List<string> addNaughtyWords = new List<string>(new string[] { "shoot", "fool", "animal", "dogs", "dog", "corn", "rooster", "newbie", "plaster", "piglet", "rock", "deck", "rap", "shows", "pig", "donkey", "happy", "bhut", "bhoot", "leaf", "leaf" });
     string filterStr = "Reg User";
     public GameObject EditButn;
     public GameObject WelcomeText;
@@ -45,6 +45,8 @@ public class RegesterUserScreen : MonoBehaviour
                     {
                         GameManager._obj.m_userName = PlayerPrefs.GetString("m_pname");
                         HideEnterNameBg_DJ();
+                        ShowUserName();
+                        ButtonHandler._obj.ShowSelectPicture();
                         //No need to enter user name, he already has entered his name. just register him
                         m_RegisterGamer();
                     }
@@ -55,6 +57,7 @@ public class RegesterUserScreen : MonoBehaviour
                 {
                     ShowUserName();
                     HideEnterNameBg_DJ();
+                    ButtonHandler._obj.ShowPictureScreenChild(PlayerPrefs.GetString("PictureSelectedFrom"));
                 }
             }
         }

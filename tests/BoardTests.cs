@@ -162,6 +162,7 @@ public class BoardTests : GameTest
 
         Run("click SetWicketWiseLeaderboard:10", "wait 1");
         Assert.Equal("-", Shown("YouRank/Rank"));
+        Assert.Null(Shown("Strip(Clone)/Rank"));                       // no rows left from the 3-wicket board
 
         Run("click HideLeaderboard");
         Assert.Equal(2000f, Position("Leaderboard").x);
@@ -209,6 +210,13 @@ public class BoardTests : GameTest
         Assert.Equal("2", Shown("Batting/Matches/Value/Text"));
         Assert.Equal((sum[0] * 100.0 / sum[1]).ToString("0.00"), Shown("Batting/StrikeRate/Value/Text"));
         Assert.Equal(((double)sum[0] / sum[2]).ToString("0.00"), Shown("Batting/Average/Value/Text"));
+
+        // RANKING, on the result scene's board, switches it from the career back to the fetched rows.
+        Run("click HideLeaderboard", "click ShowGlobalLeaderboard", "wait 1", "click ShowCareer", "wait 1");
+        Assert.Null(Shown("Strip(Clone)/Name"));
+        Run("click Leaderboard/Buttons/ShowGameOver_LB");
+        Assert.Equal("Ravi", Shown("Strip(Clone)/Name"));
+        Assert.Null(Shown("StatsRecord/Player/Name"));
         Assert.Empty(Engine.Reports);
     }
 

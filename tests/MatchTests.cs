@@ -208,6 +208,7 @@ public class MatchTests : GameTest
         {
             Play('S');
             if (Sound(6).isPlaying) milestones.Add(GameManager._obj.GAME_SCORE);
+            Assert.Equal(GameManager._obj.GAME_SCORE > 99, Reports(Ach(9)) > 0);   // 100 in the game, on the ball that makes it
             Sound(6).Stop();
         }
         // The first six is a new best (the popup's sound); then each new 50-run band. Two balls
@@ -219,7 +220,6 @@ public class MatchTests : GameTest
         Assert.Equal(1, Reports(Ach(8)));
         Assert.True(Reports(Ach(4)) > 0);   // a batsman's 50
         Assert.True(Reports(Ach(5)) > 0);   // a batsman's 100
-        Assert.True(Reports(Ach(9)) > 0);   // 100 in the game
         Assert.Equal(0, Reports(Ach(10)));
     }
 
@@ -255,6 +255,8 @@ public class MatchTests : GameTest
         Run("back");
         Assert.False(Active("PauseScreen"));
         Assert.Equal(1f, Time.timeScale);
+        Run("back", "back", "wait 0.5");   // a resume within the pause's 0.25 s
+        Assert.Equal(1f, Time.timeScale);
 
         Run("background", "wait 0.3", "foreground");
         Assert.True(Active("PauseScreen"));
@@ -286,7 +288,6 @@ public class MatchTests : GameTest
     public void ChallengeShowsTheTargetPlaysOnPlayAndAWinIsCountedReportedAndLeadsToTheResult()
     {
         Open("click PlayBtn|click OnChallengeSelected", 1);
-        PlayerPrefs.SetInt("TOTAL_WINS", 1);
         var gm = GameManager._obj;
         Assert.Equal(1, PlayerPrefs.GetInt("TotalSessions"));
         Run("wait 1");
@@ -302,9 +303,9 @@ public class MatchTests : GameTest
         Play("SS");
         Run("wait 1.5");
         Assert.Equal(("YOU WON BY", "2", "WICKETS"), (Result(3), Result(4), Result(5)));
-        Assert.Equal(2, PlayerPrefs.GetInt("TOTAL_WINS"));
+        Assert.Equal(1, PlayerPrefs.GetInt("TOTAL_WINS"));
         Assert.Equal("win", gm.challengeStatus);
-        Assert.Equal(1, Reports(Ach(15)));
+        Assert.Equal(1, Reports(Ach(15)));   // the first win: "1st Win"
         Assert.True(Active("MatchFinishPopUp/OkBtn"));
         Assert.False(Active("MatchFinishPopUp/MenuBtn") || Active("MatchFinishPopUp/ReplayBtn"));
         Assert.Equal(new Vector2(1, 1), (Vector2)GameObject.Find("MatchFinishPopUp").transform.localScale);

@@ -104,6 +104,11 @@ public class NameAndRewardTests : GameTest
 
         Run("click OnDailyRewardsBack", "click ShowGlobalLeaderboard", "wait 1");
         Assert.Contains("Strip(Clone)/Name: Kumar\n", Example.GameHost.Show());
+
+        // The server's bad words still apply once the intro has loaded again.
+        Run("click HideLeaderboard", "click PlayBtn", "wait 1", "back", "wait 1");
+        Run("click EditName", "type kumar damn", "click ContinueGame", "wait 1");
+        Assert.Equal("kumar dawn", PlayerPrefs.GetString("m_pname"));
         Assert.Empty(Engine.Reports);
     }
 

@@ -17,11 +17,36 @@ public class StartTests : GameTest
         Run("click AvatarOptionSelected", "click Avatar3", "click AvatarSelected", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
 
+        // The next run: a new host and server on the same data folder.
+        Example.GameHost.Stop();
         StartGame();
+        Run("wait 0.1");
         Assert.Contains("Welcome Ravi", Example.GameHost.Show());
+        Assert.Contains("AvatarAction: Change Picture", Example.GameHost.Show());
         Assert.NotEqual(Vector2.zero, GameObject.Find("EnterName").GetComponent<RectTransform>().anchoredPosition);
         Assert.Equal(0f, GameObject.Find("PlayBtn").GetComponent<RectTransform>().anchoredPosition.x);
+        Run("click ShowGlobalLeaderboard", "wait 1");
+        Assert.Contains("YouRank/Rank: 1\n", Example.GameHost.Show());
         Assert.Empty(Engine.Reports);
+    }
+
+    [Fact]
+    public void AFirstStartOfflineRegistersOnTheNextStartOnlineWithTheNameAndAPictureScreenThatLeadsToTheMenu()
+    {
+        StartGame();
+        Run("net off");
+        Run(Register);
+        Run("click AvatarOptionSelected", "click Avatar3", "click AvatarSelected", "wait 1");
+        Assert.Equal(0, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
+
+        Example.GameHost.Stop();
+        StartGame();
+        Run("wait 1");
+        Assert.Equal(1, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
+        Assert.Contains("WelcomeText: Welcome Ravi\n", Example.GameHost.Show());
+        Assert.Equal(0f, GameObject.Find("SelectPictureScreen").GetComponent<RectTransform>().anchoredPosition.x);
+        Run("click AvatarOptionSelected", "click AvatarSelected", "wait 1", "click PlayBtn", "wait 1");
+        Assert.Equal("ModeSelection", Scene);
     }
 
     public static IEnumerable<object[]> Routes()

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -145,8 +146,9 @@ namespace Example
 
         /// <summary>The global leaderboard by wickets (daily, all time) and career statistics, parked
         /// at x = 2000. buttonsParent: 5-8 the wicket tabs (1, 3, 5, 10), 10 and 11 daily and all
-        /// time (image child with a text), 12 the career heading, the last the close button.</summary>
-        static void LeaderboardScreen(GameObject canvas, ButtonHandler bh)
+        /// time (image child with a text), 12 the career heading, the last the close button. With
+        /// ranking (GameOverScene), a RANKING button stands under the career button.</summary>
+        static void LeaderboardScreen(GameObject canvas, ButtonHandler bh, Action ranking = null)
         {
             var board = Kit.UI("Leaderboard", canvas, 2000, 0);
             var lb = Kit.Add<LeaderboardData>(board);
@@ -181,6 +183,7 @@ namespace Example
             }
             var careerHeading = Kit.Img("CareerHeading", buttons, 0, 250, false);
             Kit.Txt("Text", careerHeading.gameObject, "Career Statistics");
+            if (ranking != null) Kit.Txt("Text", Kit.Btn("ShowGameOver_LB", buttons, ranking, -520, -330).gameObject, "RANKING");
             Kit.Btn("HideLeaderboard", buttons, lb.HideLeaderboard, 580, 300);
             lb._1Wicket = wickets[0];
             lb._3Wicket = wickets[1];

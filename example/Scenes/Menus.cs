@@ -80,7 +80,6 @@ namespace Example
             MenuButton("Replay", buttons, bh.Replay, "REPLAY", -500);
             MenuButton("MainMenu", buttons, bh.MainMenu, "MAIN MENU", -375);
             MenuButton("ShowGlobalLeaderboard", buttons, bh.ShowGlobalLeaderboard, "LEADERBOARD", -250);
-            MenuButton("ShowGameOver_LB", buttons, bh.ShowGameOver_LB, "RANKING", -125);
             MenuButton("ShowCareer", buttons, bh.ShowCareer, "CAREER", 0);
             MenuButton("ShowLeaderboard", buttons, bh.ShowLeaderboard, "PLAY GAMES", 125);
             MenuButton("ShowAchievements", buttons, bh.ShowAchievements, "ACHIEVEMENTS", 250);
@@ -88,7 +87,7 @@ namespace Example
             MenuButton("RateMyApp", buttons, bh.RateMyApp, "RATE", 500);
             MenuButton("ShowMoreGames", buttons, bh.ShowMoreGames, "MORE GAMES", 625);
 
-            LeaderboardScreen(canvas, bh);
+            LeaderboardScreen(canvas, bh, bh.ShowGameOver_LB);
         }
 
         // ---- parts ---------------------------------------------------------------------------

@@ -1,4 +1,5 @@
-// Stand-in for the game's web server: players, scores, stats, daily rewards and team totals kept in memory, served as JSON on 127.0.0.1.
+// Stand-in for the game's web server: players, scores, stats, daily rewards and team totals kept in one
+// JSON file (read at start, written after each request), served as JSON on 127.0.0.1.
 //
 // Each script posts the ASCII bytes of a JSONObject to one of its link fields (badwords is a GET).
 // The host sets every link field to Url + path:
@@ -34,7 +35,6 @@
 //     text = the challenge status (win, lose, tie or empty), which that request does not send.
 //   register, get_*, badwords and the team totals carry no hash and are not checked.
 // A wrong hash or an unknown dId gives {"result":false,"error":...}; a body that is not JSON gives 400.
-// Settings: GAME_SERVER_PORT (port when Start gets 0), GAME_SERVER_DAY_OFFSET (days added to the clock).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -62,16 +62,21 @@ namespace CricketServer
         sealed class Player
         {
             public string Uid, DId, Key, Name;
-            public readonly Dictionary<int, Entry> Best = new Dictionary<int, Entry>(), Daily = new Dictionary<int, Entry>();
+            public Dictionary<int, Entry> Best = new Dictionary<int, Entry>(), Daily = new Dictionary<int, Entry>();
             public Entry Knockout;
             public int Win, Lose, Tie; public long ChallengeSeq;
             public Stats Stats;
             public int Streak; public DateTime? LastTaken;
         }
 
+        /// <summary>What the file keeps.</summary>
+        sealed class State { public List<Player> Players = new List<Player>(); public Dictionary<string, long> Cwc, Ipl; public long Seq; }
+        static readonly JsonSerializerOptions FileOptions = new JsonSerializerOptions { IncludeFields = true };
+
         readonly object _gate = new object();
         readonly Dictionary<string, Player> _byUid = new Dictionary<string, Player>(), _byDId = new Dictionary<string, Player>();
         readonly Dictionary<string, long> _cwc = CwcTeams.ToDictionary(t => t, t => 0L), _ipl = IplTeams.ToDictionary(t => t, t => 0L);
+        readonly string _file;
         readonly HttpListener _listener;
         readonly Thread _thread;
         readonly string _badwords;
@@ -80,34 +85,40 @@ namespace CricketServer
 
         /// <summary>Base URL, e.g. http://127.0.0.1:54321/ ; each script's link is Url + path.</summary>
         public string Url { get; }
-        public int Port { get; }
-        /// <summary>Days added to the machine's clock (GAME_SERVER_DAY_OFFSET sets the start value).</summary>
+        /// <summary>Days added to the machine's clock.</summary>
         public int DayOffset { get => _dayOffset; set => _dayOffset = value; }
         public DateTime Now => DateTime.Now.AddDays(_dayOffset);
         public DateTime Today => Now.Date;
 
-        GameServer(HttpListener listener, int port)
+        GameServer(HttpListener listener, int port, string file)
         {
             _listener = listener;
-            Port = port;
             Url = "http://127.0.0.1:" + port + "/";
-            if (int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_DAY_OFFSET"), out int off)) _dayOffset = off;
+            _file = file;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            if (File.Exists(file))
+            {
+                State state = JsonSerializer.Deserialize<State>(File.ReadAllText(file), FileOptions);
+                foreach (Player p in state.Players) _byUid[p.Uid] = _byDId[p.DId] = p;
+                foreach (var t in state.Cwc) _cwc[t.Key] = t.Value;
+                foreach (var t in state.Ipl) _ipl[t.Key] = t.Value;
+                _seq = state.Seq;
+            }
             _badwords = LoadBadwords();
             _thread = new Thread(Serve) { IsBackground = true, Name = "GameServer" };
             _thread.Start();
         }
 
-        /// <summary>Starts listening on 127.0.0.1:port; 0 takes GAME_SERVER_PORT if set, else a free port.</summary>
-        public static GameServer Start(int port = 0)
+        /// <summary>Starts listening on a free port of 127.0.0.1, keeping its state in file.</summary>
+        public static GameServer Start(string file)
         {
-            if (port == 0 && int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out int envPort)) port = envPort;
             for (int attempt = 0; ; attempt++)
             {
-                int p = port != 0 ? port : FreePort();
+                int p = FreePort();
                 var listener = new HttpListener();
                 listener.Prefixes.Add("http://127.0.0.1:" + p + "/");
-                try { listener.Start(); return new GameServer(listener, p); }
-                catch (HttpListenerException) when (port == 0 && attempt < 10) { listener.Close(); }
+                try { listener.Start(); return new GameServer(listener, p, file); }
+                catch (HttpListenerException) when (attempt < 10) { listener.Close(); }
             }
         }
 
@@ -150,7 +161,12 @@ namespace CricketServer
             Dictionary<string, string> f = ParseFields(body);
             if (path == "badwords.php") reply = _badwords;
             else if (f == null) { status = 400; reply = Fail("Bad_Request").ToJsonString(); }
-            else lock (_gate) reply = Route(path, f, ref status);
+            else lock (_gate)
+                {
+                    reply = Route(path, f, ref status);
+                    var state = new State { Players = _byUid.Values.ToList(), Cwc = _cwc, Ipl = _ipl, Seq = _seq };
+                    File.WriteAllText(_file, JsonSerializer.Serialize(state, FileOptions));
+                }
             byte[] bytes = Encoding.UTF8.GetBytes(reply);
             ctx.Response.StatusCode = status;
             ctx.Response.ContentType = "application/json; charset=utf-8";
