@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Analytics;
-using System.Collections;
 using System.IO;
 
 /// <summary>
@@ -116,13 +115,13 @@ public class ThirdParties : MonoBehaviour
     void AlbumImageSelected(string imagePath)
     {
         LoadPicture(imagePath);
-        StartCoroutine(ShowPreview("GALLERY"));
+        GalleryScript._obj.PreviewImage();
     }
 
     void CameraImageSelected(string imagePath)
     {
         LoadPicture(imagePath);
-        StartCoroutine(ShowPreview("CAMERA"));
+        CameraScript._obj.PreviewImage();
     }
 
     void LoadPicture(string imagePath)
@@ -131,19 +130,6 @@ public class ThirdParties : MonoBehaviour
         _texture.LoadImage(File.ReadAllBytes(imagePath));
         GameManager._obj._imageTexture = _texture;
         GameManager._obj._imagePath = Path.GetFileNameWithoutExtension(imagePath);
-    }
-
-    /// <summary>
-    /// The picker answers before its screen is shown, so the preview waits one frame for the
-    /// screen's script to start.
-    /// </summary>
-    IEnumerator ShowPreview(string _screen)
-    {
-        yield return null;
-        if (_screen == "GALLERY")
-            GalleryScript._obj.PreviewImage();
-        else
-            CameraScript._obj.PreviewImage();
     }
     #endregion
 }

@@ -67,10 +67,10 @@ namespace Example
             var result = Kit.UI("Result", canvas, 0, 280, mode != "CHALLENGE");
             var stars = StarRow("Stars", result, 0, true).gameObject;
             // The stars' animation ends by handing its last star to EventCompletion; StatsAnim
-            // counts this game's score up.
+            // keeps its inspector Amount.
             Kit.Add<EventCompletion>(stars);
             Kit.Add<Animator>(stars).AddEvent(1f, "ReverseTween", stars.transform.GetChild(4).gameObject);
-            Kit.Add<StatsAnim>(result, s => s.Amount = GameManager._obj != null ? GameManager._obj.GAME_SCORE : 0);
+            Kit.Add<StatsAnim>(result);
             RankBoard<ChallengeLeaderboardData>("ChallengeBoard", canvas, mode == "CHALLENGE",
                 new[] { "Rank", "Name", "Win", "Lose", "Tie" }, "challenge_update_score.php", "challenge_get_leaderboard.php", "challenge_update_personal_stats.php");
             RankBoard<KnockoutLeaderboardData>("KnockoutBoard", canvas, mode == "KNOCKOUT",

@@ -1,11 +1,10 @@
 // Stand-in for the ad network: a banner that shows and hides, an interstitial that loads on request and shows once.
-using System;
 
 namespace Ads
 {
     public static class Banner
     {
-        public static bool IsShowing { get; private set; }
+        static bool IsShowing;
 
         public static void Show()
         {

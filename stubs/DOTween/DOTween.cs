@@ -202,38 +202,19 @@ namespace DG.Tweening
             return d > 180f ? d - 360f : d < -180f ? d + 360f : d;
         }
 
-        /// <summary>Shakes the scale through vibrato*duration random points (at least 2) around its
-        /// start value, shrinking toward the end if fadeOut, and ends exactly on the start value.
-        /// The ease applies to each leg between points.</summary>
-        public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1,
-            int vibrato = 10, float randomness = 90, bool fadeOut = true)
+        /// <summary>Shakes the scale around its start value, vibrato times a second, by up to
+        /// strength (shrinking to nothing if fadeOut), and ends on the start value.</summary>
+        public static Tweener DOShakeScale(this Transform target, float duration, float strength, int vibrato, float randomness, bool fadeOut)
         {
-            int n = Math.Max(2, (int)(vibrato * duration));
-            var points = new Vector3[n];                 // offsets from the start; the last stays zero
-            float mag = strength, ang = UnityEngine.Random.Range(0f, 360f);
-            const float deg = (float)(Math.PI / 180);
-            for (int i = 0; i < n - 1; i++)
-            {
-                if (i > 0) ang = ang - 180f + UnityEngine.Random.Range(-randomness, randomness);
-                float tilt = UnityEngine.Random.Range(-randomness, randomness) * deg;
-                float cos = (float)Math.Cos(ang * deg), sin = (float)Math.Sin(ang * deg);
-                points[i] = new Vector3(cos * (float)Math.Cos(tilt), sin, -cos * (float)Math.Sin(tilt)) * mag;
-                if (fadeOut) mag -= strength / n;
-            }
-            Tweener tw = null;
-            tw = DOTween.Add(target, duration, () =>
+            return DOTween.Add(target, duration, () =>
             {
                 Vector3 s = target.localScale;
                 return t =>
                 {
-                    if (t >= 1f) { target.localScale = s; return; }
-                    float leg = t * n;
-                    int i = Math.Min((int)leg, n - 1);
-                    Vector3 p0 = i == 0 ? Vector3.zero : points[i - 1], p1 = points[i];
-                    target.localScale = s + p0 + (p1 - p0) * tw.Eased(leg - i);
+                    float size = t >= 1f ? 0f : strength * (fadeOut ? 1f - t : 1f) * (float)Math.Sin(t * duration * vibrato * 2 * Math.PI);
+                    target.localScale = s + Vector3.one * size;
                 };
             });
-            return tw;
         }
 
         /// <summary>Kills every tween on this target; none of them completes.</summary>

@@ -58,7 +58,7 @@ namespace CricketServer
         const int MaxRows = 100;
 
         sealed class Entry { public int Score, Balls; public DateTime Date; public long Seq; }
-        sealed class Stats { public int Matches, Runs, Balls, Outs, Highest, Hundreds, Fifties, Thirties, Sixes, Fours, Catch, Bowled, MinBalls100, MinBalls50; public long Seq; }
+        sealed class Stats { public int Matches, Runs, Balls, Outs, Highest, Hundreds, Fifties, Thirties, Sixes, Fours, Catch, Bowled; public long Seq; }
         sealed class Player
         {
             public string Uid, DId, Key, Name;
@@ -86,7 +86,7 @@ namespace CricketServer
         /// <summary>Base URL, e.g. http://127.0.0.1:54321/ ; each script's link is Url + path.</summary>
         public string Url { get; }
         /// <summary>Days added to the machine's clock.</summary>
-        public int DayOffset { get => _dayOffset; set => _dayOffset = value; }
+        public int DayOffset { set => _dayOffset = value; }
         public DateTime Now => DateTime.Now.AddDays(_dayOffset);
         public DateTime Today => Now.Date;
 
@@ -417,9 +417,6 @@ namespace CricketServer
             s.Fours += Math.Max(0, Int(f, "totalFours"));
             s.Catch += Math.Max(0, Int(f, "catchOut"));
             s.Bowled += Math.Max(0, Int(f, "bowledOut"));
-            int b100 = Int(f, "ballsForHundred"), b50 = Int(f, "ballsForFifty");
-            if (b100 > 0 && (s.MinBalls100 == 0 || b100 < s.MinBalls100)) s.MinBalls100 = b100;
-            if (b50 > 0 && (s.MinBalls50 == 0 || b50 < s.MinBalls50)) s.MinBalls50 = b50;
             return Ok();
         }
 
@@ -438,8 +435,7 @@ namespace CricketServer
                 ["totaloutcounter"] = Text(s.Outs), ["highestindividualruns"] = Text(s.Highest),
                 ["strikerate"] = strikeRate.ToString("0.00", CultureInfo.InvariantCulture),
                 ["average"] = average.ToString("0.00", CultureInfo.InvariantCulture),
-                ["totalhundreds"] = Text(s.Hundreds), ["minballsforhundred"] = Text(s.MinBalls100),
-                ["totalfifties"] = Text(s.Fifties), ["minballsforfifty"] = Text(s.MinBalls50),
+                ["totalhundreds"] = Text(s.Hundreds), ["totalfifties"] = Text(s.Fifties),
                 ["totalthirties"] = Text(s.Thirties), ["totalsixes"] = Text(s.Sixes), ["totalfours"] = Text(s.Fours),
                 ["catchout"] = Text(s.Catch), ["bowledout"] = Text(s.Bowled), ["rank"] = Text(rank),
             };
@@ -473,8 +469,7 @@ namespace CricketServer
             var ok = Ok();
             ok["daynumber"] = day;
             ok["rewardtaken"] = taken ? 1 : 0;
-            ok["spinComplete"] = spin;
-            ok["spinComplete_value"] = spin; // the name DailyRewards reads
+            ok["spinComplete_value"] = spin;
             ok["new_date"] = Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             return ok;
         }

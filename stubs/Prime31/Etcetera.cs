@@ -42,16 +42,14 @@ public static class EtceteraAndroid
     {
         string path = TakePicked();
         UnityEngine.Device.Print("album picker opened: " + (path ?? "cancelled"));
-        if (path != null) EtceteraAndroidManager.RaiseAlbumSucceeded(path);
-        else EtceteraAndroidManager.RaiseAlbumCancelled();
+        if (path != null) UnityEngine.Engine.NextFrame(() => EtceteraAndroidManager.RaiseAlbumSucceeded(path));
     }
 
     public static void promptToTakePhoto(string name)
     {
         string path = TakePicked();
         UnityEngine.Device.Print("camera opened: " + (path ?? "cancelled"));
-        if (path != null) EtceteraAndroidManager.RaisePhotoSucceeded(path);
-        else EtceteraAndroidManager.RaisePhotoCancelled();
+        if (path != null) UnityEngine.Engine.NextFrame(() => EtceteraAndroidManager.RaisePhotoSucceeded(path));
     }
 
     /// <summary>Host knob: no dialog up, no picture waiting, no picker subscribers.</summary>
@@ -75,24 +73,18 @@ public static class EtceteraAndroid
     }
 }
 
-/// <summary>The pickers' results, raised inside the prompt call.</summary>
+/// <summary>The pickers' results, raised on the frame after the prompt, as a device answers.</summary>
 public static class EtceteraAndroidManager
 {
     public static event Action<string> albumChooserSucceededEvent;
-    public static event Action albumChooserCancelledEvent;
     public static event Action<string> photoChooserSucceededEvent;
-    public static event Action photoChooserCancelledEvent;
 
     internal static void RaiseAlbumSucceeded(string path) { if (albumChooserSucceededEvent != null) albumChooserSucceededEvent(path); }
-    internal static void RaiseAlbumCancelled() { if (albumChooserCancelledEvent != null) albumChooserCancelledEvent(); }
     internal static void RaisePhotoSucceeded(string path) { if (photoChooserSucceededEvent != null) photoChooserSucceededEvent(path); }
-    internal static void RaisePhotoCancelled() { if (photoChooserCancelledEvent != null) photoChooserCancelledEvent(); }
 
     internal static void ClearEvents()
     {
         albumChooserSucceededEvent = null;
-        albumChooserCancelledEvent = null;
         photoChooserSucceededEvent = null;
-        photoChooserCancelledEvent = null;
     }
 }

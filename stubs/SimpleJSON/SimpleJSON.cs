@@ -124,14 +124,5 @@ namespace SimpleJSON
         {
             return (object)node == null ? null : node.Value;
         }
-
-        /// <summary>The value for a string, number or bool; the JSON text for an object or array.</summary>
-        public override string ToString()
-        {
-            if (element.HasValue && (element.Value.ValueKind == JsonValueKind.Object
-                || element.Value.ValueKind == JsonValueKind.Array))
-                return element.Value.GetRawText();
-            return Value;
-        }
     }
 }

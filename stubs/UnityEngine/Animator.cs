@@ -8,15 +8,12 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        Dictionary<string, float> floats = new Dictionary<string, float>();
         List<(float time, string method, object arg)> events = new List<(float, string, object)>();
         float clock;
         bool playback;
         public float speed = 1f;
 
         public void SetBool(string name, bool value) => bools[name] = value;
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void StartPlayback() => playback = true;
         public void StopPlayback() => playback = false;
 
@@ -26,7 +23,6 @@ namespace UnityEngine
         internal override void OnCloned()
         {
             bools = new Dictionary<string, bool>(bools);
-            floats = new Dictionary<string, float>(floats);
             events = events.ToList();
         }
 

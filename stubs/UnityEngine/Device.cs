@@ -37,14 +37,13 @@ namespace UnityEngine
         }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
         public static string persistentDataPath { get { Directory.CreateDirectory(Device.DataPath); return Device.DataPath; } }
         public static NetworkReachability internetReachability => Device.Reachability;
         public static int targetFrameRate { get; set; } = 60;
-        public static string loadedLevelName => Engine.activeScene;
         public static void OpenURL(string url) => Device.Print("open url: " + url);
         public static void Quit()
         {

@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
+        static readonly List<Action> deviceAnswers = new List<Action>();
         static readonly HashSet<KeyCode> pressedNext = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> pressedNow = new HashSet<KeyCode>();
         static readonly List<MonoBehaviour> waking = new List<MonoBehaviour>();
@@ -75,7 +76,7 @@ namespace UnityEngine
         {
             foreach (var go in objects.ToList()) MarkDestroyed(go);
             objects.Clear(); kept.Clear(); builders.Clear(); invokes.Clear(); coroutines.Clear();
-            destroyQueue.Clear(); pressedNext.Clear(); pressedNow.Clear(); waking.Clear(); Reports.Clear();
+            destroyQueue.Clear(); deviceAnswers.Clear(); pressedNext.Clear(); pressedNow.Clear(); waking.Clear(); Reports.Clear();
             pendingScene = null; building = false; activeScene = ""; frame = 0;
             Time.Reset();
             Device.Reset();
@@ -86,6 +87,9 @@ namespace UnityEngine
         }
 
         public static IEnumerable<GameObject> SceneObjects => objects.Where(o => !o.destroyed);
+
+        /// <summary>A device's answer (a picker's result), run on the next frame after Start.</summary>
+        internal static void NextFrame(Action answer) => deviceAnswers.Add(answer);
 
         // ---- the frame -----------------------------------------------------------------------
 
@@ -104,6 +108,9 @@ namespace UnityEngine
                 mb.started = true;
                 Send(mb, "Start");
             }
+            var answers = deviceAnswers.ToList();
+            deviceAnswers.Clear();
+            answers.ForEach(a => a());
             Physics2D.Simulate(Time.deltaTime);
             foreach (var mb in ActiveBehaviours().ToList())
                 if (mb.started && mb.isActiveAndEnabled && !mb.destroyed) Send(mb, "Update");
@@ -271,7 +278,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
         }
 
-        internal static Object Instantiate(Object original, Vector3? position, Transform parent)
+        internal static Object Instantiate(Object original, Vector3 position)
         {
             GameObject source = original is Component oc ? oc.gameObject : (GameObject)original;
             var map = new Dictionary<Object, Object>();
@@ -279,8 +286,7 @@ namespace UnityEngine
             foreach (var o in map.Values.OfType<Component>().ToList()) Remap(o, map);
             copy.name = source.name + "(Clone)";
             copy.transform.parentField = null;
-            if (parent != null) copy.transform.SetParent(parent, false);
-            if (position.HasValue) copy.transform.position = position.Value;
+            copy.transform.position = position;
             foreach (var go in map.Values.OfType<GameObject>()) objects.Add(go);
             if (!building && !IsPrefab(copy)) Wake(copy, false);
             return original is Component ? map[original] : copy;
@@ -396,7 +402,7 @@ namespace UnityEngine
             invokes.Add(new InvokeCall { target = mb, method = method, at = Time.time + time, repeat = repeat });
 
         internal static void CancelInvoke(MonoBehaviour mb, string method) =>
-            invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.target == (object)mb && i.method == method);
 
         static void RunInvokes()
         {
@@ -411,15 +417,13 @@ namespace UnityEngine
 
         // ---- coroutines ----------------------------------------------------------------------
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, string methodName, object arg)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, string methodName)
         {
-            var routine = (arg == null ? SendRequired(mb, methodName) : SendRequired(mb, methodName, arg)) as IEnumerator;
-            if (routine == null) return null;
-            var c = StartCoroutine(mb, routine, methodName);
-            return c;
+            var routine = SendRequired(mb, methodName) as IEnumerator;
+            return routine == null ? null : StartCoroutine(mb, routine, methodName);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName = null)
         {
             var c = new Coroutine(mb, routine, methodName);
             coroutines.Add(c);
@@ -427,9 +431,9 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, Func<Coroutine, bool> which)
+        internal static void StopCoroutines(MonoBehaviour mb, string methodName)
         {
-            foreach (var c in coroutines.Where(c => c.owner == (object)mb && which(c)).ToList()) { c.done = true; coroutines.Remove(c); }
+            foreach (var c in coroutines.Where(c => c.owner == (object)mb && c.methodName == methodName).ToList()) { c.done = true; coroutines.Remove(c); }
         }
 
         static void RunCoroutines(bool endOfFrame)
@@ -486,7 +490,6 @@ namespace UnityEngine
             this.owner = owner; this.methodName = methodName;
             stack.Push(routine);
         }
-        internal IEnumerator Top => stack.Count > 0 ? stack.ToArray()[stack.Count - 1] : null;
     }
 
     public sealed class WaitForSeconds : YieldInstruction
@@ -519,7 +522,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Mouse0, Space, Return }
+    public enum KeyCode { Escape, Mouse0 }
 
     public static class Input
     {

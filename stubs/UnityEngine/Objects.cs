@@ -23,16 +23,12 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object other ? this == other : o is null && Dead(this);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
         public static void DontDestroyOnLoad(Object target) => Engine.KeepOnLoad(target);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, null, parent);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, position, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Instantiate(original, position);
     }
 
     public sealed class GameObject : Object
@@ -41,7 +37,6 @@ namespace UnityEngine
         internal bool activeSelfField = true;
         internal bool isPrefab;
 
-        public GameObject() : this("New Game Object") { }
         /// <summary>Given RectTransform among the types, that is the object's transform, as on a UI object.</summary>
         public GameObject(string name, params Type[] types)
         {
@@ -66,7 +61,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         /// <summary>Components of this object and its descendants, active ones only.</summary>
@@ -105,10 +99,8 @@ namespace UnityEngine
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -128,22 +120,17 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value) => Engine.StartCoroutine(this, methodName, value);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.methodName == methodName);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.Top == routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, methodName);
+        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
     }
 
     /// <summary>About z, self and world turn alike.</summary>
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentField;
         internal List<Transform> children = new List<Transform>();
@@ -151,10 +138,9 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get => parentField; set => SetParent(value); }
+        public Transform parent => parentField;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         Vector3 ParentScale => parentField == null ? Vector3.one : parentField.lossyScale;
         public Vector3 lossyScale => Vector3.Scale(ParentScale, localScale);
@@ -177,9 +163,8 @@ namespace UnityEngine
             get => parentField == null ? localRotation : parentField.rotation * localRotation;
             set => localRotation = parentField == null ? value : Quaternion.Euler(0, 0, value.eulerAngles.z - parentField.rotation.eulerAngles.z);
         }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
         public void Rotate(Vector3 eulers) => localRotation = Quaternion.Euler(0, 0, localRotation.eulerAngles.z + eulers.z);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
         public void Rotate(Vector3 eulers, Space relativeTo) => Rotate(eulers);
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);

@@ -20,7 +20,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
         internal virtual Vector2 Size => Vector2.zero;
 
         internal Rigidbody2D Body
@@ -39,9 +38,7 @@ namespace UnityEngine
             Vector3 c1 = transform.position, c2 = other.transform.position;
             float w1 = Math.Abs(Size.x * s1.x) / 2, h1 = Math.Abs(Size.y * s1.y) / 2;
             float w2 = Math.Abs(other.Size.x * s2.x) / 2, h2 = Math.Abs(other.Size.y * s2.y) / 2;
-            float dx = c1.x + offset.x * s1.x - (c2.x + other.offset.x * s2.x);
-            float dy = c1.y + offset.y * s1.y - (c2.y + other.offset.y * s2.y);
-            return Math.Abs(dx) <= w1 + w2 && Math.Abs(dy) <= h1 + h2;
+            return Math.Abs(c1.x - c2.x) <= w1 + w2 && Math.Abs(c1.y - c2.y) <= h1 + h2;
         }
     }
 
@@ -57,11 +54,7 @@ namespace UnityEngine
         public void MoveRotation(Quaternion rot) => transform.rotation = rot;
     }
 
-    public sealed class Collision2D
-    {
-        public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
-    }
+    public sealed class Collision2D { }
 
     public sealed class PhysicsMaterial2D : Object
     {

@@ -27,7 +27,6 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public sealed class AudioClip : Object { }

@@ -7,7 +7,7 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     /// <summary>Pixels row by row from the bottom row up, as Unity keeps them.</summary>
     public class Texture2D : Object
@@ -27,7 +27,6 @@ namespace UnityEngine
         public Color32[] GetPixels32() => (Color32[])pixels.Clone();
         public Color32[] GetPixels32(int miplevel) => GetPixels32();
         public void SetPixels32(Color32[] colors) => pixels = (Color32[])colors.Clone();
-        public Color[] GetPixels() => Array.ConvertAll(pixels, c => (Color)c);
         public void SetPixels(Color[] colors) => pixels = Array.ConvertAll(colors, c => (Color32)c);
         public Color GetPixel(int x, int y) => pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)];
         public void Apply() { }
@@ -87,10 +86,9 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, name = texture?.name };
+            new Sprite { texture = texture, name = texture?.name };
 
         /// <summary>A blank placeholder of the given size, for art the project doesn't ship.</summary>
         public static Sprite Blank(string name, int width = 4, int height = 4)

@@ -6,19 +6,16 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public sealed class WWW : YieldInstruction, IDisposable
+    public sealed class WWW : YieldInstruction
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-        public string url { get; }
         public string text { get; } = "";
         public string error { get; }
-        public bool isDone => true;
 
         public WWW(string url) : this(url, null) { }
         public WWW(string url, byte[] postData)
         {
-            this.url = url;
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 error = "Cannot resolve destination host";
@@ -37,7 +34,5 @@ namespace UnityEngine
                 error = e.Message;
             }
         }
-
-        public void Dispose() { }
     }
 }
