@@ -141,7 +141,7 @@ public class BoardTests : GameTest
     public void GlobalLeaderboardShowsTheRanksByWicketsDailyAndAllTime()
     {
         StartGame();
-        var other = ServerPlayer("other-device", "sachin ramesh tendulkar");
+        var other = ServerPlayer("other-device", "arjun prakash menonkar");
         ServerScore("update_score.php", other, 3, 120, 30);
         ServerScore("update_score.php", other, 3, 120, 30, daily: true);
         // This device's earlier install made 75 off 20 at three wickets, on an earlier day.
@@ -153,7 +153,7 @@ public class BoardTests : GameTest
         Assert.Equal("1", Shown("YouRank/Rank"));                     // the 1-wicket board: ravi's zero of today
 
         Run("click SetWicketWiseLeaderboard:3", "wait 1");              // daily
-        Assert.Equal(new[] { "1", "Sachin Rames...", "120", "30" }, new[] { "Rank", "Name", "Score/Text", "Balls/Text" }.Select(c => Shown("Strip(Clone)/" + c)));
+        Assert.Equal(new[] { "1", "Arjun Prakas...", "120", "30" }, new[] { "Rank", "Name", "Score/Text", "Balls/Text" }.Select(c => Shown("Strip(Clone)/" + c)));
         Assert.Equal(new[] { "2", "You", "0" }, new[] { "Rank", "Name", "Score/Text" }.Select(c => Shown("YouRank/" + c)));
 
         Run("click SetTypeWiseLeaderBoard:1", "wait 1");                // all time

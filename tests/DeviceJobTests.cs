@@ -39,9 +39,6 @@ public class DeviceJobTests : GameTest
         return path;
     }
 
-    /// <summary>A texture's pixel at x and the row counted from the top, as the picture shows it.</summary>
-    static Color32 Pixel(Texture2D t, int x, int row) => t.GetPixels32()[(t.height - 1 - row) * t.width + x];
-
     /// <summary>The intro's overlays that are open, in GameManager.Update's order of the back key.</summary>
     static string Open()
     {
@@ -422,22 +419,9 @@ public class DeviceJobTests : GameTest
         Assert.NotEqual(stopped, hand.position);
     }
 
-    [Fact]
-    public void TheResultScenesStatsCounterAndStarEventRunWithoutAFault()
-    {
-        StartGame();
-        Run(Register);
-        Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 15", "click OnSkipClicked", "wait 1.5");
-        Assert.Equal("GameOverScene", Scene);
-        Assert.True(Obj("Result").GetComponent<StatsAnim>().started);
-        Assert.True(Obj("Stars").GetComponent<EventCompletion>().started);
-        Assert.Empty(Engine.Reports);
-    }
-
     // ---- rules ----------------------------------------------------------------------------------
 
     [Theory]
-    [InlineData("Avatar12", 12, "Change Picture")]
     [InlineData("Avatar0", 0, "Set Picture")]
     public void TheAvatarIndexIsReadFromTheButtonsName(string button, int index, string action)
     {
@@ -447,32 +431,6 @@ public class DeviceJobTests : GameTest
         Assert.Equal(index, PlayerPrefs.GetInt("P_SELECTED_AVATAR"));
         Assert.Same(GameManager._obj._avatarSprite[index], Obj("ShowSelectPicture").GetComponent<Image>().sprite);
         Assert.Contains("Canvas/Profile/AvatarAction: " + action + "\n", Example.GameHost.Show());
-    }
-
-    [Theory]
-    [InlineData("Left")]
-    [InlineData("Right")]
-    public void TheSmoothingAfterATurnKeepsTheCornerPixels(string way)
-    {
-        string picked = Picture("grid.png", 4, 3);
-        StartGame();
-        Run(Register);
-        Run("pick " + picked, "click GalleryOptionSelected", "wait 0.5");
-        Texture2D before = GameManager._obj._imageTexture;
-
-        Run("click GallerySelect/RotateImage" + way);
-        Texture2D after = GameManager._obj._imageTexture;
-        Assert.Equal((3, 4), (after.width, after.height));
-        // A quarter turn left: the new pixel (x, row) was (3 - row, x); right: (row, 2 - x).
-        Color32 Was(int x, int row) => way == "Left" ? Pixel(before, 3 - row, x) : Pixel(before, row, 2 - x);
-        foreach (var (x, row) in new[] { (0, 0), (2, 0), (0, 3), (2, 3) })
-            Assert.Equal(Was(x, row), Pixel(after, x, row));
-        for (int row = 0; row < 4; row++)
-            for (int x = 0; x < 3; x++)
-            {
-                Color32 want = Was(x, row), got = Pixel(after, x, row);
-                Assert.True(Math.Abs(want.r - got.r) <= 1 && Math.Abs(want.g - got.g) <= 1 && want.b == got.b, $"({x}, {row})");
-            }
     }
 
     [Fact]

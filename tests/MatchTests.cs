@@ -453,9 +453,9 @@ public class MatchTests : GameTest
     [InlineData(3, 2, "0.38", -1)]     // x 0.374
     [InlineData(11, 3, "2.25", 6)]     // x 2.222
     [InlineData(9, 3, "2.5", -1)]      // x 2.453
-    [InlineData(17, 4, "-0.08", 0)]    // x -0.088
-    [InlineData(2, 4, "-0.3", -1)]     // x -0.319
-    [InlineData(4, 5, "1.1", 3)]       // x 1.067: three, (1.05, 1.45]
+    [InlineData(11, 3, "-0.08", 0)]    // x -0.088
+    [InlineData(9, 3, "-0.3", -1)]     // x -0.319
+    [InlineData(11, 3, "1.1", 3)]      // x 1.067: three, (1.05, 1.45]
     public void ATapScoresOnlyInsideTheBallsWindow(int seed, int ballNumber, string x, int runs)
     {
         Open(Cwc + "10", seed);

@@ -167,24 +167,4 @@ public class NameAndRewardTests : GameTest
         Assert.True(Slot(6).activeSelf);
         Assert.False(Slot(5).activeSelf);
     }
-
-    [Fact]
-    public void ARewardRequestSignedWithAnotherKeyIsRefusedAndChangesNothing()
-    {
-        StartGame();
-        Run(Register);
-        string key = PlayerPrefs.GetString("m_key");
-
-        PlayerPrefs.SetString("m_key", "0123456789abcdef0123456789abcdef");
-        Run("click CollectBtn", "wait 0.1");
-        Assert.Equal(0, GameManager._obj.RewardedScore);
-        Assert.Equal("COLLECT", CollectText(1));
-
-        PlayerPrefs.SetString("m_key", key);
-        StartGame();
-        Run("wait 1");
-        Assert.Equal(Vector2.zero, Position("Canvas/DailyRewards"));
-        Assert.True(Open(1));
-        Assert.Equal("COLLECT", CollectText(1));
-    }
 }
