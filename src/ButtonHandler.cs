@@ -282,6 +282,7 @@ public class ButtonHandler : MonoBehaviour
 	/// </summary>
 	public void OnSkipClicked ()
 	{
+		GameManager._obj.b_isSaveMeScreen = false;
 		SoundManager._obj.StopAllSounds ();
 		SceneManager.LoadScene ("GameOverScene");
 	}

@@ -545,6 +545,7 @@ public class GameManager : MonoBehaviour
                 else if (b_isSaveMeScreen)
                 {
                     // CHALLENGE MODE. WHenever user hit back on save me screen.
+                    b_isSaveMeScreen = false;
                     SoundManager._obj.StopAllSounds();
                     SceneManager.LoadScene("GameOverScene");
                 }

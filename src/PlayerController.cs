@@ -128,7 +128,6 @@ public class PlayerController : MonoBehaviour
         GameManager._obj.isCountDownOn = true;
 
         saveMeCount=0;
-        GameManager._obj.b_isSaveMeScreen = false;
         GameManager._obj.BALLS_FACED=0;
         GameManager._obj.SIX_COUNT = 0;
         GameManager._obj.FOUR_COUNT = 0;

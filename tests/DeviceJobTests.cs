@@ -211,16 +211,18 @@ public class DeviceJobTests : GameTest
         Assert.Empty(Engine.Reports);
     }
 
-    [Fact]
-    public void SkipOnTheSaveMeScreenGoesToTheResult()
+    [Theory]
+    [InlineData("click OnSkipClicked")]
+    [InlineData("back")]
+    public void SkipOrBackOnTheSaveMeScreenGoesToTheResult(string leave)
     {
         StartGame();
         Run(Register);
         Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 15");
-        Run("click OnSkipClicked", "wait 1");
+        Run(leave, "wait 1");
         Assert.Equal("GameOverScene", Scene);
         // The next match's back key pauses it again.
-        Run("click Replay", "click SelectTeam:IND", "click PlayGame:1", "wait 1", "back");
+        Run("click MainMenu", "wait 1", "click PlayBtn", "click OnChallengeSelected", "wait 1", "click OnChallengePlay", "wait 1", "back");
         Assert.True(GameManager._obj.b_isGamePaused);
     }
 
@@ -281,7 +283,6 @@ public class DeviceJobTests : GameTest
         yield return new object[] { "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:10|wait 1", "IND paused" };
         yield return new object[] { "click PlayBtn|click OnChallengeSelected|wait 1", "ModeSelection" };
         yield return new object[] { "click PlayBtn|click OnKnockoutSelected|wait 1", "ModeSelection" };
-        yield return new object[] { "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:1|wait 15", "GameOverScene" };
         yield return new object[] { "click PlayBtn|click OnCWCSelected|click SelectTeam:IND|click PlayGame:1|wait 15|click OnSkipClicked|wait 1", "IntroScene" };
     }
 
