@@ -164,8 +164,8 @@ namespace CricketServer
             else lock (_gate)
                 {
                     reply = Route(path, f, ref status);
-                    var state = new State { Players = _byUid.Values.ToList(), Cwc = _cwc, Ipl = _ipl, Seq = _seq };
-                    File.WriteAllText(_file, JsonSerializer.Serialize(state, FileOptions));
+                    if (!path.Contains("get_")) // the boards and stats only read
+                        File.WriteAllText(_file, JsonSerializer.Serialize(new State { Players = _byUid.Values.ToList(), Cwc = _cwc, Ipl = _ipl, Seq = _seq }, FileOptions));
                 }
             byte[] bytes = Encoding.UTF8.GetBytes(reply);
             ctx.Response.StatusCode = status;
