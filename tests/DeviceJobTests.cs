@@ -10,7 +10,6 @@ using Xunit;
 /// the back key, exit, promotion and the small behaviours.</summary>
 public class DeviceJobTests : GameTest
 {
-    static readonly string[] KeepAvatar = { "click AvatarOptionSelected", "wait 0.5", "click Avatar3", "click AvatarSelected", "wait 1" };
     const string Toast = "toast: Check Your Internet Connection!";
 
     // ---- helpers ---------------------------------------------------------------------------

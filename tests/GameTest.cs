@@ -9,6 +9,9 @@ public abstract class GameTest : IDisposable
     /// <summary>A new player enters a name and registers.</summary>
     protected static readonly string[] Register = { "type ravi", "click ContinueGame", "wait 2" };
 
+    /// <summary>The player keeps avatar 3 on the picture screen.</summary>
+    protected static readonly string[] KeepAvatar = { "click AvatarOptionSelected", "wait 0.5", "click Avatar3", "click AvatarSelected", "wait 1" };
+
     protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "cricket-tests", Guid.NewGuid().ToString("N"));
 
     protected GameTest()

@@ -14,7 +14,7 @@ public class StartTests : GameTest
         Assert.Null(GameObject.Find("WelcomeText"));
 
         Run(Register);
-        Run("click AvatarOptionSelected", "click Avatar3", "click AvatarSelected", "wait 1");
+        Run(KeepAvatar);
         Assert.Equal(1, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
 
         // The next run: a new host and server on the same data folder.
@@ -36,7 +36,7 @@ public class StartTests : GameTest
         StartGame();
         Run("net off");
         Run(Register);
-        Run("click AvatarOptionSelected", "click Avatar3", "click AvatarSelected", "wait 1");
+        Run(KeepAvatar);
         Assert.Equal(0, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
 
         Example.GameHost.Stop();
