@@ -244,13 +244,13 @@ public class PlayerController : MonoBehaviour
 
         animator.StopPlayback();
         b_isGameStarted = true;
-        // With bonus runs applied, bowling starts only if the bonus did not already beat the
-        // stored best. Otherwise the high-score popup from UpdateScore starts it through
-        // HS_PopUpHidden.
+        // With bonus runs applied, bowling starts only if the bonus did not open the high-score
+        // popup (ApplyReward has already saved the new best). Otherwise the popup from UpdateScore
+        // starts it through HS_PopUpHidden.
         if(!is_Score_Bonus){
             InvokeRepeating("ThrowBall",2f,3.5f);
         }else{
-            if(GAME_SCORE <= PlayerPrefs.GetInt("wickets_" + GameManager._obj.WICKETS_SELECTED.ToString())){
+            if(!isHighScorePopupOn){
                  InvokeRepeating("ThrowBall",2f,3.5f);
             }
         }
@@ -965,7 +965,7 @@ public class PlayerController : MonoBehaviour
     {
         if (b_GamePause)
         {
-            animator.StopPlayback();
+            animator.StartPlayback();
         }
     }
 
@@ -977,7 +977,7 @@ public class PlayerController : MonoBehaviour
     {
         if (b_GameResumed)
         {
-            animator.StartPlayback();
+            animator.StopPlayback();
         }
     }
 

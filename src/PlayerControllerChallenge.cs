@@ -390,8 +390,11 @@ public class PlayerControllerChallenge : MonoBehaviour
 			_obj.isMatchFinished = true;
 			GameManager._obj._currentStats.s_totalRuns = GameManager._obj.GAME_SCORE;
 			GameManager._obj._currentStats.s_ballFaced = GameManager._obj.BALLS_FACED; 
-			// Only innings ended by a wicket are in the container. Mathf.Max on an empty array
-			// returns 0 when no wicket has fallen.
+			// A batter still in at the end is graded and added to the container like one who is out.
+			if (wickets == 0) {
+				Calculate_100_50_30 (GameManager._obj._currentStats.s_highestindividualruns);
+				GameManager._obj.s_highestIndividualScoreContainer.Add (GameManager._obj._currentStats.s_highestindividualruns);
+			}
 			GameManager._obj._currentStats.s_highestindividualruns = Mathf.Max (GameManager._obj.s_highestIndividualScoreContainer.ToArray ());
 			b_IsGameOver = true;
             animator.StartPlayback();
@@ -704,14 +707,14 @@ public class PlayerControllerChallenge : MonoBehaviour
 	{
 		if (b_GamePause)
 		{
-				animator.StopPlayback();
+				animator.StartPlayback();
 		}
 	}
 	public void ResumeAnimator()
 	{
 		if (b_GameResumed) 
 		{
-			animator.StartPlayback();
+			animator.StopPlayback();
 		}
 	}
 	void OnApplicationPause(bool pause)

@@ -707,7 +707,7 @@ public class PlayerControllerKnockout : MonoBehaviour
 	public void PauseAnimator ()
 	{
 		if (b_GamePause)
-			animator.StopPlayback ();
+			animator.StartPlayback ();
 	}
 
 	public void ShowOutAnim ()
@@ -718,7 +718,7 @@ public class PlayerControllerKnockout : MonoBehaviour
 	public void ResumeAnimator ()
 	{
 		if(b_GameResumed)
-			animator.StartPlayback ();
+			animator.StopPlayback ();
 	}
 
     void OnApplicationPause(bool pause)

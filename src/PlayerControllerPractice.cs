@@ -626,7 +626,7 @@ public class PlayerControllerPractice : MonoBehaviour
     {
         if (b_GamePause)
         {
-            animator.StopPlayback();
+            animator.StartPlayback();
         }
     }
 
@@ -634,7 +634,7 @@ public class PlayerControllerPractice : MonoBehaviour
     {
         if (b_GameResumed)
         {
-            animator.StartPlayback();
+            animator.StopPlayback();
         }
     }
 

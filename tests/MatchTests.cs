@@ -303,6 +303,7 @@ public class MatchTests : GameTest
         Play("SS");
         Run("wait 1.5");
         Assert.Equal(("YOU WON BY", "2", "WICKETS"), (Result(3), Result(4), Result(5)));
+        Assert.Equal(12, gm._currentStats.s_highestindividualruns);   // the batter not out
         Assert.Equal(1, PlayerPrefs.GetInt("TOTAL_WINS"));
         Assert.Equal("win", gm.challengeStatus);
         Assert.Equal(1, Reports(Ach(15)));   // the first win: "1st Win"
@@ -350,7 +351,8 @@ public class MatchTests : GameTest
         Assert.Equal(new Vector2(1, 1), (Vector2)GameObject.Find("InstructionScreen").transform.localScale);
         Assert.Equal(0, GameManager._obj.BALLS_FACED);
 
-        Run("click OnInstructionContinue");
+        Run("click OnInstructionContinue", "click pauseBtn", "click ResumeGame", "wait 0.5");   // a resume within the pause's 0.25 s
+        Assert.Equal(1f, Time.timeScale);
         Play("SN");
         Assert.Equal("RUNS : 6", Text("ScoreText"));
         Assert.Equal("Wickets Left : 0", Text("WicketsLeftText"));

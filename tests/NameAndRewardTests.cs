@@ -135,9 +135,13 @@ public class NameAndRewardTests : GameTest
         Run("click OnDailyRewardsBack");
         Assert.Equal(new Vector2(0, -1200), Position("Canvas/DailyRewards"));
 
-        Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:1", "wait 5");
+        Run("click PlayBtn", "click OnCWCSelected", "click SelectTeam:IND", "click PlayGame:5", "wait 5");
         Assert.Contains("ScoreText: IND : 10\n", Example.GameHost.Show());
         Assert.Equal(0, GameManager._obj.RewardedScore);
+        // The reward's new best holds the bowling for its popup once; then a ball each 3.5 s.
+        int balls = GameManager._obj.BALLS_FACED;
+        Run("wait 7");
+        Assert.Equal(balls + 2, GameManager._obj.BALLS_FACED);
 
         Example.GameHost.Server.DayOffset = 1;
         StartGame();
