@@ -414,7 +414,9 @@ public class ButtonHandler : MonoBehaviour
 		// The clicked button's parent name picks which preview to refresh, so the button must be a
 		// direct child of GallerySelect or CameraSelect.
 		var parentOfCurrentObject = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.gameObject.transform.parent.gameObject;
+		Texture2D picked = GameManager._obj._imageTexture;
 		GameManager._obj._imageTexture = GameManager._obj.RotateTexture (GameManager._obj._imageTexture, "Left");
+		Destroy (picked);
 		CreateSmoothImage ();
 		if (parentOfCurrentObject.name == "GallerySelect") {
 			GalleryScript._obj.PreviewImage ();
@@ -429,7 +431,9 @@ public class ButtonHandler : MonoBehaviour
 	public void RotateImageRight ()
 	{
 		var parentOfCurrentObject = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.gameObject.transform.parent.gameObject;
+		Texture2D picked = GameManager._obj._imageTexture;
 		GameManager._obj._imageTexture = GameManager._obj.RotateTexture (GameManager._obj._imageTexture, "Right");
+		Destroy (picked);
 		CreateSmoothImage ();
 		if (parentOfCurrentObject.name == "GallerySelect") {
 			GalleryScript._obj.PreviewImage ();
@@ -439,7 +443,8 @@ public class ButtonHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Resamples _imageTexture into a new texture of the same size and replaces it.
+	/// Resamples _imageTexture into a new texture of the same size and replaces it, destroying the
+	/// old one.
 	/// </summary>
 	void CreateSmoothImage ()
 	{
@@ -465,6 +470,7 @@ public class ButtonHandler : MonoBehaviour
 		result_texture.SetPixels (pix);
 		result_texture.Apply ();
 		GameManager._obj._imageTexture = result_texture;
+		Destroy (source);
 	}
 
 	/// <summary>

@@ -100,7 +100,7 @@ public class ChallengeLeaderboardData : MonoBehaviour
         jsonString.AddField("matchResult", m_matchResult);
         jsonString.AddField("hash", m_hash_key);
 
-        byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW request = new WWW(link_update_score, pData);
         yield return request;
 
@@ -295,7 +295,7 @@ public class ChallengeLeaderboardData : MonoBehaviour
         jsonString.AddField("pName", m_userName);
 
 
-        byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW request = new WWW(link_register_user, pData);
         yield return request;
 
@@ -317,6 +317,8 @@ public class ChallengeLeaderboardData : MonoBehaviour
 
                 PlayerPrefs.SetString("m_key", key);
                 PlayerPrefs.SetString("m_did", o_did);
+
+                m_SubmitScore();
             }
         }
     }
@@ -364,7 +366,7 @@ public class ChallengeLeaderboardData : MonoBehaviour
         jsonString.AddField("bowledOut", bowledout);
         jsonString.AddField("hash", s_hash_key);
 
-        byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW request = new WWW(link_update_personal_stats, pData);
         yield return request;
 

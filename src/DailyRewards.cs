@@ -105,8 +105,7 @@ public class DailyRewards : MonoBehaviour {
         jsonString.AddField("hash_str", m_hash_str);
         jsonString.AddField("spinComplete", m_spincomplete);
 
-        // Characters outside ASCII, such as in the player name, are sent as '?'.
-        byte[] pData = Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] pData = Encoding.UTF8.GetBytes(jsonString.ToString());
 
         WWW request = new WWW(link_daily_rewards, pData);
         yield return request;
@@ -306,11 +305,17 @@ public class DailyRewards : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs every second. remainingTime.ToString() shows hh:mm:ss.
+    /// Runs every second until the server day ends at 00:00:00. remainingTime.ToString() shows
+    /// hh:mm:ss.
     /// </summary>
     void UpdateTimeRemaining()
     {
         remainingTime = remainingTime - TimeSpan.Parse("00:00:01");
+        if (remainingTime <= TimeSpan.Zero)
+        {
+            remainingTime = TimeSpan.Zero;
+            CancelInvoke ("UpdateTimeRemaining");
+        }
         _NextRewardPopup.transform.GetChild(1).GetComponent<Text>().text = "Next Reward\n" + remainingTime.ToString();
         
     }

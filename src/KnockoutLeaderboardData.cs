@@ -45,8 +45,8 @@ public class KnockoutLeaderboardData : MonoBehaviour
         {
             if (!(SceneManager.GetActiveScene().name == "GameOverScene"))
                 return;
-            // A player who is not yet registered is only registered on this visit. A score is
-            // first submitted on a later visit, once a key and dId are stored.
+            // A player who is not yet registered is registered first; RegisterUser then submits
+            // the score with the key and dId it stored.
             if (PlayerPrefs.GetInt("P_REGISTEREDUSER") == 1)
                 this.m_SubmitScore();
             else
@@ -75,9 +75,7 @@ public class KnockoutLeaderboardData : MonoBehaviour
         jsonString.AddField("score", m_score);
         jsonString.AddField("ball", m_balls);
         jsonString.AddField("hash", m_hash_key);
-        // The body is encoded as ASCII, so characters outside ASCII in names become '?' before
-        // sending.
-        byte[] bytes = Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] bytes = Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW w = new WWW(this.link_update_score, bytes);
         yield return (object) w;
         // A network error ends the coroutine silently, and the leaderboard is then not fetched.
@@ -247,7 +245,7 @@ public class KnockoutLeaderboardData : MonoBehaviour
         JSONObject jsonString = new JSONObject();
         jsonString.AddField("uid", this.m_uID);
         jsonString.AddField("pName", this.m_userName);
-        byte[] bytes = Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] bytes = Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW www = new WWW(this.link_register_user, bytes);
         yield return (object) www;
         if (www.error != null)
@@ -269,6 +267,7 @@ public class KnockoutLeaderboardData : MonoBehaviour
                 string str3 = jsonNode["data"]["name"].Value;
                 PlayerPrefs.SetString("m_key", str1);
                 PlayerPrefs.SetString("m_did", str2);
+                this.m_SubmitScore();
             }
             yield break;
         }
@@ -306,7 +305,7 @@ public class KnockoutLeaderboardData : MonoBehaviour
         jsonString.AddField("catchOut", catchout);
         jsonString.AddField("bowledOut", bowledout);
         jsonString.AddField("hash", m_hash_key);
-        byte[] bytes = Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] bytes = Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW w = new WWW(this.link_update_personal_stats, bytes);
         // The response is not checked, so a failed submission goes unnoticed.
         yield return (object) w;

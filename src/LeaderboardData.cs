@@ -301,7 +301,7 @@ public class LeaderboardData : MonoBehaviour
 		}
 		lastDateTime = DateTime.Parse(last_date);
 
-		if (lastDateTime.DayOfYear < curDateTime.DayOfYear)
+		if (lastDateTime.Date < curDateTime.Date)
 		{
 			b_dateChanged = true;
 		}
@@ -369,7 +369,7 @@ public class LeaderboardData : MonoBehaviour
 		if (num == 1)
 		{
 			SwapImage(buttonsParent.GetChild(5).GetComponentsInChildren<Image>(), 1);
-			if (m_LeaderboardData_1.Count > 0)
+			if (m_LeaderboardData_1.Count > 0 || lb_type == 2)
 			{
 				if (lb_type == 0)
 				{
@@ -392,7 +392,7 @@ public class LeaderboardData : MonoBehaviour
 		else if (num == 3)
 		{
 			SwapImage(buttonsParent.GetChild(6).GetComponentsInChildren<Image>(), 3);
-			if (m_LeaderboardData_3.Count > 0)
+			if (m_LeaderboardData_3.Count > 0 || lb_type == 2)
 			{
 				if (lb_type == 0)
 				{
@@ -415,7 +415,7 @@ public class LeaderboardData : MonoBehaviour
 		else if (num == 5)
 		{
 			SwapImage(buttonsParent.GetChild(7).GetComponentsInChildren<Image>(), 5);
-			if (m_LeaderboardData_5.Count > 0)
+			if (m_LeaderboardData_5.Count > 0 || lb_type == 2)
 			{
 				if (lb_type == 0)
 				{
@@ -438,7 +438,7 @@ public class LeaderboardData : MonoBehaviour
 		else if (num == 10)
 		{
 			SwapImage(buttonsParent.GetChild(8).GetComponentsInChildren<Image>(), 10);
-			if (m_LeaderboardData_10.Count > 0)
+			if (m_LeaderboardData_10.Count > 0 || lb_type == 2)
 			{
 				if (lb_type == 0)
 				{
@@ -610,7 +610,7 @@ public class LeaderboardData : MonoBehaviour
 		jsonString.AddField("uid", m_uID);
 		jsonString.AddField("pName", m_userName);
 
-		byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString().ToCharArray());
+		byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString().ToCharArray());
 
 		WWW request = new WWW(link_register_user, pData);
 		yield return request;
@@ -632,6 +632,12 @@ public class LeaderboardData : MonoBehaviour
 
 				PlayerPrefs.SetString("m_key", m_key);
 				PlayerPrefs.SetString("m_did", m_did);
+
+				if (GameManager._obj.SelectedMode == "CWC" || GameManager._obj.SelectedMode == "IPL")
+				{
+					m_SubmitScore();
+				}
+				SubmitCurrentStats();
 			}
 		}
 	}
@@ -663,7 +669,7 @@ public class LeaderboardData : MonoBehaviour
 		jsonString.AddField("daily", "1");
 		jsonString.AddField("level", level);
 
-		byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString().ToCharArray());
+		byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString().ToCharArray());
 
 		WWW request = new WWW(link_update_score, pData);
 
@@ -696,7 +702,7 @@ public class LeaderboardData : MonoBehaviour
 		jsonString.AddField("hash", m_hash_key);
 		jsonString.AddField("level", GameManager._obj.WICKETS_SELECTED);
 
-		byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString().ToCharArray());
+		byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString().ToCharArray());
 
 		WWW request = new WWW(link_update_score, pData);
 
@@ -1106,7 +1112,7 @@ public class LeaderboardData : MonoBehaviour
 		jsonString.AddField("bowledOut", bowledout);
 		jsonString.AddField("hash", s_hash_key);
 
-		byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString().ToCharArray());
+		byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString().ToCharArray());
 
 		WWW request = new WWW(link_update_personal_stats, pData);
 
@@ -1224,8 +1230,8 @@ public class LeaderboardData : MonoBehaviour
         _StatsRecord.transform.GetChild(2).GetChild(4).GetChild(1).GetChild(0).GetComponent<Text>().text = GameManager._obj._personalStats.s_totaloutcounter;
         _StatsRecord.transform.GetChild(2).GetChild(5).GetChild(1).GetChild(0).GetComponent<Text>().text = GameManager._obj._personalStats.s_highestindividualruns;
 
-        _StatsRecord.transform.GetChild(2).GetChild(6).GetChild(1).GetChild(0).GetComponent<Text>().text = Math.Round(decimal.Parse(GameManager._obj._personalStats.s_strikerate), 2).ToString();
-        _StatsRecord.transform.GetChild(2).GetChild(7).GetChild(1).GetChild(0).GetComponent<Text>().text = Math.Round(decimal.Parse(GameManager._obj._personalStats.s_average), 2).ToString();
+        _StatsRecord.transform.GetChild(2).GetChild(6).GetChild(1).GetChild(0).GetComponent<Text>().text = Math.Round(decimal.Parse(GameManager._obj._personalStats.s_strikerate, System.Globalization.CultureInfo.InvariantCulture), 2).ToString();
+        _StatsRecord.transform.GetChild(2).GetChild(7).GetChild(1).GetChild(0).GetComponent<Text>().text = Math.Round(decimal.Parse(GameManager._obj._personalStats.s_average, System.Globalization.CultureInfo.InvariantCulture), 2).ToString();
 
         _StatsRecord.transform.GetChild(3).GetChild(1).GetChild(1).GetChild(0).GetComponent<Text>().text = GameManager._obj._personalStats.s_totalhundreds;
         _StatsRecord.transform.GetChild(3).GetChild(2).GetChild(1).GetChild(0).GetComponent<Text>().text = GameManager._obj._personalStats.s_totalfifties;

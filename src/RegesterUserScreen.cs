@@ -81,10 +81,10 @@ public class RegesterUserScreen : MonoBehaviour
                 for (int i = 0; i < N["Badwords"].Count; i++)
                 {
                     if (BadWords.IndexOf(N["Badwords"][i]) == -1)
+                    {
                         BadWords.Add(N["Badwords"][i]);
-
-                    if (addNaughtyWords.IndexOf(N["Naughtywords"][i]) == -1)
                         addNaughtyWords.Add(N["Naughtywords"][i]);
+                    }
                 }
             }
         }
@@ -174,11 +174,11 @@ public class RegesterUserScreen : MonoBehaviour
                     if ((userName[j] == ' ') || (userName[j] == '\t'))
                     {
                         sp = sp + 1;
-                        userName.Remove(j);
                     }
                     else
                         break;
                 }
+                userName = userName.Remove(0, sp);
 
                 if (sp >= 3)
                 {
@@ -197,11 +197,11 @@ public class RegesterUserScreen : MonoBehaviour
             if ((userName[j] == ' ') || (userName[j] == '\t'))
             {
                 spaces = spaces + 1;
-                userName.Remove(j);
             }
             else
                 break;
         }
+        userName = userName.Remove(0, spaces);
 
         if (spaces >= 3)
         {
@@ -283,7 +283,7 @@ public class RegesterUserScreen : MonoBehaviour
 
 
 
-        byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW request = new WWW(link_update_score, pData);
         yield return request;
 
@@ -313,7 +313,7 @@ public class RegesterUserScreen : MonoBehaviour
         jsonString.AddField("hash", m_hash_key);
         jsonString.AddField("level", level);
 
-        byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW request = new WWW(link_update_score, pData);
         yield return request;
 
@@ -337,7 +337,7 @@ public class RegesterUserScreen : MonoBehaviour
         jsonString.AddField("pName", GameManager._obj.m_userName);
 
 
-        byte[] pData = System.Text.Encoding.ASCII.GetBytes(jsonString.ToString());
+        byte[] pData = System.Text.Encoding.UTF8.GetBytes(jsonString.ToString());
         WWW request = new WWW(link_register_user, pData);
         yield return request;
 

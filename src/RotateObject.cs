@@ -20,11 +20,11 @@ public class RotateObject : MonoBehaviour
     {
         if (childRB)
         {
-            // The per-frame step becomes an absolute rotation, e.g. (0,0,90) at 0.02s gives 1.8
-            // degrees, not a running total.
+            // The per-frame step is added to the child's rotation, e.g. (0,0,90) at 0.02s turns it
+            // 1.8 degrees further.
             Vector3 jointRotation = rotation * Time.deltaTime;
             Quaternion rot = Quaternion.Euler(jointRotation);
-            childRB.MoveRotation(rot);
+            childRB.MoveRotation(childRB.rotation * rot);
         }
         else
         {

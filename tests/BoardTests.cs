@@ -87,13 +87,15 @@ public class BoardTests : GameTest
         for (int i = 0; mode == "CHALLENGE" && i < 2; i++) Post("challenge_update_score.php", new { dId = earlier.dId, matchResult = "win", hash = Hash("win", earlier.key) });
         if (mode == "KNOCKOUT") ServerScore("knockout_update_score.php", earlier, 0, 90, 12);
 
-        if (mode == "unregistered") Run("net off");
-        Run(Register);
+        // Unregistered: the intro could not register a name with a letter outside ASCII; the result scene does.
+        if (mode == "unregistered") Run("net off", "type rávi", "click ContinueGame", "wait 2");
+        else Run(Register);
         Run("net on");
         switch (mode)
         {
             case "IPL": ToResult("click PlayBtn", "click OnIPLSelected", "click SelectTeam:RCB", "click PlayGame:1", "wait 4", "tapat 1.0"); break;
-            case "CHALLENGE": ToResult("click PlayBtn", "click OnChallengeSelected", "wait 2", "click OnChallengePlay", "wait 60", "click OkBtn"); break;
+            case "CHALLENGE":
+            case "unregistered": ToResult("click PlayBtn", "click OnChallengeSelected", "wait 2", "click OnChallengePlay", "wait 60", "click OkBtn"); break;
             case "KNOCKOUT": ToResult("click PlayBtn", "click OnKnockoutSelected", "wait 1", "click OnInstructionContinue", "wait 4", "tapat 1.0", "wait 12", "click OkBtn"); break;
             default: PlayCwc(); break;
         }
@@ -128,8 +130,9 @@ public class BoardTests : GameTest
             case "unregistered":
                 Assert.Equal(1, PlayerPrefs.GetInt("P_REGISTEREDUSER"));
                 Assert.Equal(earlier.dId, PlayerPrefs.GetString("m_did"));
-                Assert.Equal("-", (string)Board(1)["position"][0]["rank"]);
-                Assert.Equal("New_User_Stats", (string)career["error"]);
+                Assert.Equal(new[] { "1", "You", "0", "1", "0" }, new[] { "Rank", "Name", "Win", "Lose", "Tie" }.Select(c => Shown("ChallengeBoard/Panel/YourRank/" + c + "/Text")));
+                Assert.Equal("Rávi", Shown("ChallengeBoardStrip(Clone)/Name/Text"));
+                Assert.Equal("1", (string)career["data"]["statistics"][0]["totalmatches"]);
                 break;
         }
         Assert.Empty(Engine.Reports);
@@ -169,6 +172,13 @@ public class BoardTests : GameTest
         Run("click ShowGlobalLeaderboard", "wait 1", "back");
         Assert.Equal(2000f, Position("Leaderboard").x);
 
+        // The next day, even when the last one was in the year before, the intro sends the day's zeros again.
+        Example.GameHost.Server.DayOffset = 1;
+        PlayerPrefs.SetString("LAST_DATE", new DateTime(DateTime.Now.Year - 1, 12, 31).ToString());
+        StartGame();
+        Run("wait 1");
+        Assert.Equal("1", (string)Board(1)["positionDaily"][0]["rank"]);
+
         Run("net off", "click ShowGlobalLeaderboard");
         Assert.Equal(Toast, Device.Lines.Last());
         Assert.Equal(2000f, Position("Leaderboard").x);
@@ -180,6 +190,7 @@ public class BoardTests : GameTest
     [Fact]
     public void CareerShowsTheSumsOfTheMatchesSent()
     {
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");   // a decimal comma; the server sends a point
         StartGame();
         Run(Register);
         Run("click ShowCareer", "wait 1");

@@ -92,7 +92,8 @@ public class DeviceJobTests : GameTest
         Assert.Same(texture, preview.sprite.texture);
         Assert.Equal(Path.GetFileNameWithoutExtension(file), GameManager._obj._imagePath);
 
-        Run($"click {source}Select/RotateImageLeft");
+        Run($"click {source}Select/RotateImageLeft", "wait 0.1");
+        Assert.True(texture == null);   // the picked texture is destroyed
         texture = GameManager._obj._imageTexture;
         Assert.Equal((2, 3), (texture.width, texture.height));
         Assert.Same(texture, preview.sprite.texture);

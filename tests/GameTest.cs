@@ -14,6 +14,8 @@ public abstract class GameTest : IDisposable
 
     protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "cricket-tests", Guid.NewGuid().ToString("N"));
 
+    readonly System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+
     protected GameTest()
     {
         Device.DataPath = DataDir;
@@ -51,6 +53,7 @@ public abstract class GameTest : IDisposable
     {
         Example.GameHost.Stop();
         Engine.Reset();
+        System.Globalization.CultureInfo.CurrentCulture = culture;
         try { Directory.Delete(DataDir, true); } catch (IOException) { }
     }
 }

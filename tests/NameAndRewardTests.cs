@@ -66,10 +66,11 @@ public class NameAndRewardTests : GameTest
     }
 
     /// <summary>ContinueGame swaps the first bad word found (the built-in list, then the server's)
-    /// for its pair, and a name led by three spaces becomes "???".</summary>
+    /// for its pair, and a name led by three spaces becomes "???". The server's "stupid" pairs with
+    /// "fool", which the built-in list has already; the words after it keep their own pairs.</summary>
     [Theory]
     [InlineData("ravi shit", "ravi shoot")]
-    [InlineData("ravi damn", "ravi dawn")]
+    [InlineData("ravi piss", "ravi pies")]
     [InlineData("   ravi", "???")]
     public void ContinueGameSwapsBadWordsAndTurnsThreeLeadingSpacesIntoQuestionMarks(string typed, string saved)
     {

@@ -1,7 +1,8 @@
 // Stand-in for the game's web server: players, scores, stats, daily rewards and team totals kept in one
 // JSON file (read at start, written after each request), served as JSON on 127.0.0.1.
 //
-// Each script posts the ASCII bytes of a JSONObject to one of its link fields (badwords is a GET).
+// Each script posts a JSONObject's text (as UTF-8 where it carries the player name) to one of its
+// link fields (badwords is a GET).
 // The host sets every link field to Url + path:
 //
 // | script                   | field                      | path                                 |

@@ -51,6 +51,7 @@ namespace UnityEngine
     /// <summary>A 3D body: only its rotation is moved.</summary>
     public sealed class Rigidbody : Component
     {
+        public Quaternion rotation => transform.rotation;
         public void MoveRotation(Quaternion rot) => transform.rotation = rot;
     }
 
