@@ -87,7 +87,7 @@ public class BoardTests : GameTest
         for (int i = 0; mode == "CHALLENGE" && i < 2; i++) Post("challenge_update_score.php", new { dId = earlier.dId, matchResult = "win", hash = Hash("win", earlier.key) });
         if (mode == "KNOCKOUT") ServerScore("knockout_update_score.php", earlier, 0, 90, 12);
 
-        // Unregistered: the intro could not register a name with a letter outside ASCII; the result scene does.
+        // Unregistered: offline at the intro, so the result scene registers the name (a letter outside ASCII in it).
         if (mode == "unregistered") Run("net off", "type rávi", "click ContinueGame", "wait 2");
         else Run(Register);
         Run("net on");
